@@ -1,0 +1,13 @@
+/// <summary>
+/// BaseDao
+/// </summary>
+public class BaseDao
+{
+  /// <summary>
+  /// Common base for the data access classes.
+  /// </summary>
+  public BaseDao()
+  {
+
+  }
+}

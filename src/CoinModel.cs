@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class CoinModel : BaseModel<CoinModel>
+{
+	public void SetChainCoin (List<DragBlockDto> blockData)
+	{
+		int chainCount = blockData.Count;
+		// Combo bonus is floor(chain × combo / 20), e.g. 5 blocks at combo 6 gives floor(1.5) = 1.
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (chainCount * PuzzleSystemManager.Instance.Combo / 20f);
+		LogUtil.Log ("コンボ付与 :(" + chainCount + " * " + PuzzleSystemManager.Instance.Combo +") / "+20f+" = "+(int)System.Math.Floor (chainCount * PuzzleSystemManager.Instance.Combo / 20f));
+
+		// The per-block coin value applies only from 4 blocks up. E.g. 4 blocks worth 1 each,
+		// times baseCoin 2, gives 8 coins.
+		if(4 > chainCount){
+			return;
+		}
+		float chainScore = 0;
+		foreach (var blockDtoModel in blockData) {
+			chainScore += blockDtoModel.BlockController.blockBaseCoinValue;
+		}
+		LogUtil.Log (" チェインスコア：" + chainScore * PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin +" = "+chainScore+" * "+PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin);
+		chainScore *= PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin;
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor(1 * chainScore);
+		LogUtil.Log(" 結果："+((int)System.Math.Floor(1 * chainScore))+" = "+1f+" * "+chainScore);
+	}
+
+	public void SetBombCoin (int bombDeadCount)
+	{
+		// 70% of the blocks, rounded down: 5 blocks gives 3.
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (bombDeadCount * 0.7f);
+	}
+
+	public void SetDeadLine (int deadLineCount)
+	{
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (deadLineCount * 1f);
+	}
+}

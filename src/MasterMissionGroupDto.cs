@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Shares MissionEntity.Param with MasterMissionDto. No sheet load for this list is shown.
+/// </summary>
+public class MasterMissionGroupDto : ScriptableObject
+{
+    // マスターユニークＩＤ
+    public int id;
+
+    // 指令ID
+    public int missionGroupId;
+
+    // 表示順
+    public int orderNumber;
+
+    //指令タイトル
+    public string missionName;
+
+    //指令内容
+    public string description;
+
+    // 報酬アイテム種別ID
+    public int givingItemTypeId;
+
+    // 報酬アイテムID
+    public int givingItemId;
+
+    // 報酬アイテム数量
+    public int amount;
+
+    // 指令開始までで使用する条件値
+    public int conditionValue;
+
+    // 指令終了までで使用する条件値
+    public int conditionValue2;
+
+    public int status;
+
+    public MasterMissionGroupDto()
+    {
+    }
+
+    /// <summary>
+    /// status is not copied and stays 0.
+    /// </summary>
+    public void Initialize(MissionEntity.Param p)
+    {
+        this.id = p.id;
+        this.missionGroupId = p.missionGroupId;
+        this.orderNumber = p.orderNumber;
+        this.missionName = p.missionName;
+        this.description = p.description;
+        this.givingItemTypeId = p.givingItemTypeId;
+        this.givingItemId = p.givingItemId;
+        this.amount = p.amount;
+        this.conditionValue = p.conditionValue;
+        this.conditionValue2 = p.conditionValue2;
+    }
+}

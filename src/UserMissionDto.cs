@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class UserMissionDto
+{
+    public int missionId;
+
+    public int status;
+
+    public UserMissionDto()
+    {
+
+    }
+}
