@@ -1,5 +1,4 @@
 using UnityEngine;
-using MadLevelManager;
 
 /// <summary>
 /// Holds only const values, which the compiler copies into every place that reads them, so a change

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnionAssets.FLE;
 
 /// <summary>
 /// Shakes the capsule balls when a draw is dispatched, then hands over to the result screen.

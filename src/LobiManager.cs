@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenveVel.MD.Providers;
 using Kayac.Lobi.SDK;
 
 

@@ -35,6 +35,13 @@ public class LogUtil
 		}
 	}
 
+	public enum COLORTYPE { MIDORI }
+
+	public static void Log(object text, COLORTYPE color)
+	{
+		Log(text);
+	}
+
 	/// <summary>
 	/// 警告の出力（デバッグ時のみ）
 	/// </summary>
@@ -45,4 +52,9 @@ public class LogUtil
 			Debug.LogWarning(text);
 		}
 	}
+}
+
+public class LogType
+{
+	public const int debug = LogUtil.DEBUG;
 }

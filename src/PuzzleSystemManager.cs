@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MadLevelManager;
-using JsonFx.Json;
 using UnityEngine.Advertisements;
 
 /// <summary>

@@ -134,6 +134,7 @@ public class ResultView : BaseView<ResultView>
 
     void OnScoreAnimationFinish(CEvent data)
     {
+        TextCountUpEffectView.Instance.removeEventListener(TextCountUpEffectView.ONCOMPLETE, OnScoreAnimationFinish);
         stateMachine.SetState(State.BONUS_SCORE_ADDITIONAL);
     }
 

@@ -1,5 +1,4 @@
 using System;
-using ZenveVel.MD.Providers;
 
 /// <summary>
 /// サウンドシステム管理
