@@ -26,9 +26,9 @@ public static class MainScene
         var waku = Obj("Waku", stage);
         Box("Floor", waku, 0, -5, 7, 2, tag: "Waku");
         Box("LeftWall", waku, -3, -1.5f, 1, 7, tag: "Waku");
-        Box("RightWall", waku, 3, -1.5f, 1, 7, tag: "Waku");
-        Box("PitchWaku", stage, 0, 0.5f, 5, 1, true);
-        Box("PitchPinchWaku", stage, 0, 1.5f, 5, 1, true);
+        Box("RightWall", waku, 3, -2, 1, 6, tag: "Waku");
+        Box("PitchWaku", stage, 0, -0.5f, 5, 1, true);
+        Box("PitchPinchWaku", stage, 0, 0.5f, 5, 1, true);
         var deadZone = Box("DeadZone", stage, 0, -7.5f, 40, 1, true, GC);
         Add<DeadZoneController>(deadZone);
         Box("Dai", stage, 0, -9.5f, 40, 1, tag: "Dai");

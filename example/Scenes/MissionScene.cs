@@ -30,7 +30,7 @@ public static class MissionScene
         anim.defaultState = "FadeIn";
         anim.AddState("FadeIn", null, 0.25f, "Open");
         anim.AddState("Open");
-        anim.AddState("FadeOut", "IsFadeOut", 0.25f, "Open").events.Add(new AnimationEventDef { time = 0.25f, method = "OnAnimationFinish" });
+        anim.AddState("FadeOut", "IsFadeOut", 0.25f, "Open").Event(0.25f, "OnAnimationFinish");
         var desc = Text("Description", window, "", 0, 100);
         var image = Image("Image", window, Sprite("Images/Mission/coin"));
         var chara = Image("CharacterImage", window);

@@ -23,7 +23,7 @@ public static class TitleScene
         Event(anim.states[0], 2f, "AnimationFinish");
         anim.AddState("TitleIdle");
         var points = new GameObject[3];
-        for (int i = 0; i < 3; i++) points[i] = Obj("ShotPoint" + (i + 1), root, -2 + 2 * i, -6);
+        for (int i = 0; i < 3; i++) points[i] = Obj("ShotPoint" + (i + 1), root, -2.6f + 2.6f * i, -6);
         var shot = Add<ShotController>(root, "shotPointList", points);
         var hanabi = Obj("HanabiPoint", root);
         for (int i = 0; i < 3; i++) Obj("HanabiShot" + (i + 1), hanabi, -2.5f + 2.5f * i, -5);

@@ -153,7 +153,9 @@ namespace UnityEngine
                             var v = b.velocity;
                             // Speed lost along the push axis slows the other axis by friction (Coulomb, default 0.4).
                             if (ox < oy) { float d = A.center.x >= B.center.x ? 1 : -1; b.transform.position += new Vector3(d * ox, 0, 0); if (v.x * d < 0) { v.y = Slow(v.y, friction * Math.Abs(v.x)); v.x = 0; } }
-                            else { float d = A.center.y >= B.center.y ? 1 : -1; b.transform.position += new Vector3(0, d * oy, 0); if (v.y * d < 0) { v.x = Slow(v.x, friction * Math.Abs(v.y)); v.y = 0; } }
+                            else { float d = A.center.y >= B.center.y ? 1 : -1; b.transform.position += new Vector3(0, d * oy, 0); if (v.y * d < 0) { v.x = Slow(v.x, friction * Math.Abs(v.y)); v.y = 0; }
+                                // A body resting with its centre past the edge of what holds it tips over that edge.
+                                if (d > 0 && (A.center.x < B.min.x || A.center.x > B.max.x)) v.x += Math.Sign(A.center.x - B.center.x) * Math.Abs(gravity.y) * b.gravityScale * dt; }
                             b.velocity = v;
                         }
             // Contacts: solid pairs touching (one dynamic body), trigger pairs overlapping (one body anywhere).
