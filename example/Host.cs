@@ -158,6 +158,8 @@ public static class Host
             if (b != null && b.enabled) sb.AppendLine($"{PathOf(go)} [button{(b.interactable ? "" : ", disabled")}]");
             var s = go.GetComponent<Slider>();
             if (s != null) sb.AppendLine($"{PathOf(go)} = {s.value.ToString("0.##", inv)}");
+            var e = go.GetComponent<EnergyBar>();
+            if (e != null) sb.AppendLine($"{PathOf(go)} = {e.valueCurrent}/{e.valueMax}");
         }
         var sound = All(false).Select(o => o.GetComponent<SoundSystemManager>()).FirstOrDefault(c => c != null);
         var bgm = sound == null ? null : EngineHost.Get(sound, "_sourceBgm") as AudioSource;

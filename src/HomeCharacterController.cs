@@ -47,7 +47,7 @@ public class HomeCharacterController : MonoBehaviour {
 		if (null == target) {
 			return;
 		}
-		if ("HomeCharacter" != target.tag) {
+		if ("HomeCharacter" != target.tag || target != gameObject) {
 			return;
 		}
 		

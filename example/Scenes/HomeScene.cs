@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using static SceneKit;
 
-// Home: the character carousel, coins, ranking, options, rules, credits, debug (fuel) buttons and
-// the buttons to Start (Main), Mission and Gacha.
+// Home: the character carousel, coins, ranking and name change, options, rules, credits, debug (fuel) buttons,
+// falling home characters, sharing and the buttons to Start (Main), Mission and Gacha.
 public static class HomeScene
 {
     public static void Build()
@@ -96,6 +96,48 @@ public static class HomeScene
         var ranking = Obj("Ranking", canvas, 0, 420, "GameController");
         Add<RankingListView>(ranking, "_rankingTop", Rank("RankingTop", ranking, 40), "_rankingCenter", Rank("RankingCenter", ranking, 0),
             "_rankingBottom", Rank("RankingBottom", ranking, -40));
+
+        // Name change: the dialog shows with its fade-in; the end of its fade-out refreshes the ranking.
+        var nameChange = Obj("NameChange", canvas, tag: "GameController");
+        var nameBack = Obj("NameDialogBack", nameChange, active: false);
+        nameBack.AddComponent<Image>();
+        var namePanel = Obj("NameDialog", nameChange, active: false);
+        Text("Title", namePanel, "Your name", 0, 100);
+        var nameField = Text("NameField", namePanel);
+        var nameAnim = Fades(nameChange, "NameChange");
+        TitleScene.Event(nameAnim.states[1], 0, "Show");
+        TitleScene.Event(TitleScene.Event(nameAnim.states[3], 0.3f, "Hide"), 0.3f, "OnFadeOutAnimationFinish");
+        Add<ActiveCurve>(nameChange, "target", namePanel);
+        Add<ActiveCurve>(nameChange, "target", nameBack);
+        var nameController = nameChange.AddComponent<NameChangeController>();
+        Set(nameController, "_nameChangeDialogPanel", namePanel, "_nameChangeDialogPanelBg", nameBack, "_nameTextField", nameField,
+            "_okButton", Button("OkButton", namePanel, nameController, "UpdateName", null, -100, -100));
+        Button("CloseButton", namePanel, nameController, "OnClose", null, 100, -100);
+        Button("NameButton", ranking, nameController, "OnViewNameChangeDialog", null, 250);
+
+        // Home characters drop from a point above the screen; the floor under it removes those that land.
+        var shot = Obj("HomeShotPoint", null, 0, -7);
+        Add<BoxCollider2D>(shot, "size", new Vector2(20, 1));
+        for (int i = 0; i < 3; i++) Obj("ShotPoint" + (i + 1), shot, -1.5f + 1.5f * i, 13);
+        Add<HomeShotPointController>(shot, "_characterHome", Resources.Load<GameObject>("Prefabs/Home/HomeCharacter"));
+
+        // Sharing: a Twitter post (screenshot) opens the share dialog; LINE opens its address.
+        var dialog = Obj("ShareDialog", canvas);
+        var dialogPanel = Obj("ShareDialogPanel", dialog, active: false);
+        Text("Message", dialogPanel, "Posted. Thanks for sharing!");
+        var dialogAnim = dialog.AddComponent<Animator>();
+        dialogAnim.defaultState = "ShareDialogClosed";
+        dialogAnim.AddState("ShareDialogClosed");
+        TitleScene.Event(dialogAnim.AddState("ShareDialogOpen", "IsOpen", 0.3f, "ShareDialogOpened"), 0, "Show");
+        dialogAnim.AddState("ShareDialogOpened");
+        TitleScene.Event(dialogAnim.AddState("ShareDialogClose", "IsClose", 0.3f), 0.3f, "Hide");
+        Add<ActiveCurve>(dialog, "target", dialogPanel);
+        var dialogController = dialog.AddComponent<DialogController>();
+        Button("CloseButton", dialogPanel, dialogController, "OnClose", null, 0, -100);
+        var share = Obj("Share", canvas, 0, -350, "GameController");
+        var sns = Add<SocialNetworkingServiceController>(share, "_snsDialog", dialogController);
+        Button("TwitterButton", share, sns, "OnTwitterShare", null, -100);
+        Button("LineButton", share, sns, "OnLineShare", null, 100);
 
         // Rules: the panel hides itself at the end of its fade-out (AnimationActive).
         var rule = Obj("Rule", canvas, tag: "GameController");

@@ -4,8 +4,9 @@ using UnityEngine.UI;
 using static SceneKit;
 
 // The Main scene (the puzzle round). World: camera at 0,0 (size 5, x -2.82..2.82, y -5..5); blocks (1x1) slide in at
-// y 4 from the left, meet GirlCharacter at the top right, are thrown up and left into the frame (floor top y -4,
-// inner walls x -2.5..2.5, wall tops y 2); one thrown over the left wall falls through DeadZone onto Dai.
+// y 4 from the left, meet GirlCharacter at the top right and are thrown up and left into the frame (floor top y -4,
+// inner walls x -2.5..2.5, left wall top y 2, right wall top y 1). A block thrown over the left wall, or spilling over
+// the lower right wall from a full pile, falls through DeadZone (y -8..-7) and shatters on Dai below it.
 public static class MainScene
 {
     const string GC = "GameController";
@@ -27,8 +28,8 @@ public static class MainScene
         Box("Floor", waku, 0, -5, 7, 2, tag: "Waku");
         Box("LeftWall", waku, -3, -1.5f, 1, 7, tag: "Waku");
         Box("RightWall", waku, 3, -2, 1, 6, tag: "Waku");
-        Box("PitchWaku", stage, 0, -0.5f, 5, 1, true);
-        Box("PitchPinchWaku", stage, 0, 0.5f, 5, 1, true);
+        Box("PitchWaku", stage, 0, 0.5f, 5, 1, true);
+        Box("PitchPinchWaku", stage, 0, 1.5f, 5, 1, true);
         var deadZone = Box("DeadZone", stage, 0, -7.5f, 40, 1, true, GC);
         Add<DeadZoneController>(deadZone);
         Box("Dai", stage, 0, -9.5f, 40, 1, tag: "Dai");
@@ -68,7 +69,6 @@ public static class MainScene
         var dialog = Obj("AdsDialog", canvas);
         Anim(dialog, "Closed", ("Open", "IsOpen", 0.3f, "Opened"), ("Opened", null, 0, null), ("Close", "IsClose", 0.3f, "Closed"));
         var dialogCtl = Add<DialogController>(dialog);
-        Button("CloseButton", dialog, dialogCtl, "OnClose");
         var psm = Add<PuzzleSystemManager>(manager, "blockSprites", new[] { "red", "blue", "green", "yellow", "purple", "orange", "pink", "white" }
             .Select(c => Sprite("Block/" + c)).ToArray(), "_limitLife", 1, "_untiyAdsDialog", dialogCtl);
         var comboTimer = Text("ComboTimer", combo);
