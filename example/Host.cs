@@ -73,6 +73,8 @@ public static class Host
                 EngineHost.Frame();
                 break;
             case "drag":
+                var bad = parts.Skip(1).FirstOrDefault(q => q.StartsWith("#") && !ids.ContainsValue(int.Parse(q.Substring(1))));
+                if (bad != null) { sb.AppendLine("no block " + bad + " (see blocks)"); break; }
                 var pts = parts.Skip(1).Select(Screen).ToList();
                 EasyTouch.RaiseSwipeStart(pts[0]); EngineHost.Frame();
                 foreach (var q in pts.Skip(1)) { EasyTouch.RaiseSwipe(q); EngineHost.Frame(); }
