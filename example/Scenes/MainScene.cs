@@ -67,8 +67,13 @@ public static class MainScene
 
         var manager = Obj("PuzzleSystemManager", tag: GC);
         var dialog = Obj("AdsDialog", canvas);
-        Anim(dialog, "Closed", ("Open", "IsOpen", 0.3f, "Opened"), ("Opened", null, 0, null), ("Close", "IsClose", 0.3f, "Closed"));
+        var dialogAnm = Anim(dialog, "Closed", ("Open", "IsOpen", 0.3f, "Opened"), ("Opened", null, 0, null), ("Close", "IsClose", 0.3f, "Closed"));
+        dialogAnm.states[0].Active("Window", false);   // the window shows from Open to the end of Close
+        dialogAnm.states[1].Active("Window", true);
         var dialogCtl = Add<DialogController>(dialog);
+        var window = Obj("Window", dialog);
+        Text("Message", window, "Thanks for watching! You got 800 coins.");
+        Button("CloseButton", window, dialogCtl, "OnClose", null, 0, -100);
         var psm = Add<PuzzleSystemManager>(manager, "blockSprites", new[] { "red", "blue", "green", "yellow", "purple", "orange", "pink", "white" }
             .Select(c => Sprite("Block/" + c)).ToArray(), "_limitLife", 1, "_untiyAdsDialog", dialogCtl);
         var comboTimer = Text("ComboTimer", combo);
@@ -110,7 +115,8 @@ public static class MainScene
         EngineHost.Set(contCtl, "_resumeButton", Button("ResumeButton", cont, contCtl, "Resume").gameObject);
         EngineHost.Set(contCtl, "_deadZone", deadZone);
         var respawn = Obj("RespawnLimit", canvas, 0, 300, GC);
-        Anim(respawn, "Idle", ("FadeOut", "IsFadeOut", 0.5f, null));
+        Anim(respawn, "Idle", ("FadeOut", "IsFadeOut", 0.5f, null)).states[1].Event(0.5f, "AnimationFinish");
+        respawn.AddComponent<AnimationActive>();   // hides the countdown at the end of its fade-out
         var respawnPanel = Obj("Panel", respawn);
         Text("Message", respawnPanel, "Next block in");
         Add<RespawnLimitPanelView>(respawn, "_panel", respawnPanel, "_seekBar", Bar(Obj("Countdown", respawnPanel), 100));
@@ -162,6 +168,7 @@ public static class MainScene
         var fukidasi = Text("AdsMessage", result, "Watch a video for 800 coins!").gameObject;
         var adsOff = Image("AdsOff", result).gameObject;
         Add<ResultController>(Obj("ResultController", tag: GC), "_resultPanel", result, "_unityAds", ads, "_unityAdsFukidasi", fukidasi, "_unityAdsOff", adsOff);
+        BuildSkills(psm, canvas);
     }
 
     // A box collider (solid unless trigger) named and placed as given.
@@ -190,5 +197,11 @@ public static class MainScene
         a.AddState(def);
         foreach (var s in states) if (s.name != def) a.AddState(s.name, s.trigger, s.length, s.next);
         return a;
+    }
+
+    // Skills (P4): the debug button that fills the skill gauge; the skill prefabs come from Resources.
+    static void BuildSkills(PuzzleSystemManager psm, GameObject canvas)
+    {
+        Button("SkillMaxButton", canvas, psm, "OnTestSkillMax", null, -250, 560);
     }
 }

@@ -18,6 +18,9 @@ namespace UnityEngine
         public string name; public string trigger; public float length; public string next;
         public List<AnimationEventDef> events = new List<AnimationEventDef>();
         public List<Type> behaviours = new List<Type>();
+        // An animated IsActive curve: child path -> active, applied when the state begins.
+        public Dictionary<string, bool> active = new Dictionary<string, bool>();
+        public AnimatorState Active(string path, bool on) { active[path] = on; return this; }
         public AnimatorState Event(float time, string method, object arg = null) { events.Add(new AnimationEventDef { time = time, method = method, arg = arg }); return this; }
         public AnimatorState Behaviour(Type t) { behaviours.Add(t); return this; }
         public AnimatorState Behaviour<T>() where T : StateMachineBehaviour => Behaviour(typeof(T));
@@ -84,6 +87,7 @@ namespace UnityEngine
                 foreach (var b in Behaviours(old)) Safe(() => b.OnStateExit(this, info, 0));
             }
             current = s; stateTime = 0; fresh = true;
+            if (s != null) foreach (var kv in s.active) { var t = transform.Find(kv.Key); if (t != null) t.gameObject.SetActive(kv.Value); }
             if (s != null) { var info = Info(s); foreach (var b in Behaviours(s)) Safe(() => b.OnStateEnter(this, info, 0)); }
         }
         static void Safe(Action a) { try { a(); } catch (Exception e) { Engine.Report(e); } }
