@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -18,6 +19,15 @@ public static class Host
     {
         EngineHost.Reset();
         ids.Clear();
+        // A start is a new process: the game's static fields (BGM key, flags, model singletons) start over.
+        foreach (var t in typeof(SoundSystemManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+        {
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsInitOnly && !f.IsLiteral))
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            t.TypeInitializer?.Invoke(null, null);
+            for (var b = t.BaseType; b != null; b = b.BaseType)
+                if (b.IsGenericType) b.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+        }
         EngineHost.LogToStdout = log;
         if (dataDir != null) Application.persistentDataPath = dataDir;
         if (seed.HasValue) EngineHost.Seed(seed.Value);
