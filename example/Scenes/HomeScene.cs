@@ -21,7 +21,7 @@ public static class HomeScene
         var one = Image("CharacterOne", walker, Sprite("Images/Home/CharacterOne")).gameObject;
         var oneAnim = one.AddComponent<Animator>();
         oneAnim.defaultState = "CharacterOneWalk";
-        TitleScene.Event(oneAnim.AddState("CharacterOneWalk", null, 5f), 5f, "AnimationFinish");
+        oneAnim.AddState("CharacterOneWalk", null, 5f).Event(5f, "AnimationFinish");
         one.AddComponent<AnimationActive>();
         Add<AnimtionCharacter>(walker, "characterOne", one);
         Player<KyojinController>("Kyojin", canvas, -200, 300, 5f, 8f);
@@ -34,7 +34,7 @@ public static class HomeScene
         var charAnim = charRoot.AddComponent<Animator>();
         charAnim.defaultState = "CharacterAnimationIdle";
         charAnim.AddState("CharacterAnimationIdle");
-        TitleScene.Event(charAnim.AddState("CharacterAnimationFadeOut", "IsFadeOut", 0.3f, "CharacterAnimationFadeIn"), 0.3f, "OnFadeAnimationFinish");
+        charAnim.AddState("CharacterAnimationFadeOut", "IsFadeOut", 0.3f, "CharacterAnimationFadeIn").Event(0.3f, "OnFadeAnimationFinish");
         charAnim.AddState("CharacterAnimationFadeIn", null, 0.3f);
         var charImage = Image("CharacterAnimation", charRoot);
         Add<CharacterAnimationRootController>(charRoot, "img", charImage, "_animationGameObject", charImage.gameObject);
@@ -45,11 +45,9 @@ public static class HomeScene
         var anim = ui.AddComponent<Animator>();
         anim.defaultState = "CharacterHomeUIIdle";
         anim.AddState("CharacterHomeUIIdle");
-        TitleScene.Event(anim.AddState("CharacterHomeUIRightSwipe", "IsRightSwipe", 0.3f, "CharacterHomeUIFocusIn"), 0, "OnAnimationStart")
-            .behaviours.Add(typeof(CharacterHomeUIRightSwipeChangeStateMachine));
-        TitleScene.Event(anim.AddState("CharacterHomeUILeftSwipe", "IsLeftSwipe", 0.3f, "CharacterHomeUIFocusIn"), 0, "OnAnimationStart")
-            .behaviours.Add(typeof(CharacterHomeUILeftSwipeChangeStateMachine));
-        TitleScene.Event(anim.AddState("CharacterHomeUIFocusIn", null, 0.3f), 0.3f, "OnAnimationFinish");
+        anim.AddState("CharacterHomeUIRightSwipe", "IsRightSwipe", 0.3f, "CharacterHomeUIFocusIn").Event(0, "OnAnimationStart").Behaviour<CharacterHomeUIRightSwipeChangeStateMachine>();
+        anim.AddState("CharacterHomeUILeftSwipe", "IsLeftSwipe", 0.3f, "CharacterHomeUIFocusIn").Event(0, "OnAnimationStart").Behaviour<CharacterHomeUILeftSwipeChangeStateMachine>();
+        anim.AddState("CharacterHomeUIFocusIn", null, 0.3f).Event(0.3f, "OnAnimationFinish");
 
         var list = Obj("CharacterList", ui);
         var leftCard = Card("LeftCharacter", list, -250);
@@ -105,10 +103,9 @@ public static class HomeScene
         Text("Title", namePanel, "Your name", 0, 100);
         var nameField = Text("NameField", namePanel);
         var nameAnim = Fades(nameChange, "NameChange");
-        TitleScene.Event(nameAnim.states[1], 0, "Show");
-        TitleScene.Event(TitleScene.Event(nameAnim.states[3], 0.3f, "Hide"), 0.3f, "OnFadeOutAnimationFinish");
-        Add<ActiveCurve>(nameChange, "target", namePanel);
-        Add<ActiveCurve>(nameChange, "target", nameBack);
+        nameAnim.states[0].Active("NameDialog", false).Active("NameDialogBack", false);
+        nameAnim.states[1].Active("NameDialog", true).Active("NameDialogBack", true);
+        nameAnim.states[3].Event(0.3f, "OnFadeOutAnimationFinish");
         var nameController = nameChange.AddComponent<NameChangeController>();
         Set(nameController, "_nameChangeDialogPanel", namePanel, "_nameChangeDialogPanelBg", nameBack, "_nameTextField", nameField,
             "_okButton", Button("OkButton", namePanel, nameController, "UpdateName", null, -100, -100));
@@ -127,11 +124,10 @@ public static class HomeScene
         Text("Message", dialogPanel, "Posted. Thanks for sharing!");
         var dialogAnim = dialog.AddComponent<Animator>();
         dialogAnim.defaultState = "ShareDialogClosed";
-        dialogAnim.AddState("ShareDialogClosed");
-        TitleScene.Event(dialogAnim.AddState("ShareDialogOpen", "IsOpen", 0.3f, "ShareDialogOpened"), 0, "Show");
+        dialogAnim.AddState("ShareDialogClosed").Active("ShareDialogPanel", false);
+        dialogAnim.AddState("ShareDialogOpen", "IsOpen", 0.3f, "ShareDialogOpened").Active("ShareDialogPanel", true);
         dialogAnim.AddState("ShareDialogOpened");
-        TitleScene.Event(dialogAnim.AddState("ShareDialogClose", "IsClose", 0.3f), 0.3f, "Hide");
-        Add<ActiveCurve>(dialog, "target", dialogPanel);
+        dialogAnim.AddState("ShareDialogClose", "IsClose", 0.3f);
         var dialogController = dialog.AddComponent<DialogController>();
         Button("CloseButton", dialogPanel, dialogController, "OnClose", null, 0, -100);
         var share = Obj("Share", canvas, 0, -350, "GameController");
@@ -144,7 +140,7 @@ public static class HomeScene
         Image("RulePanel", rule, Sprite("Images/Home/Rule"));
         Text("RuleText", rule, "Trace three or more blocks of one colour to clear them before the frame fills up.");
         var ruleAnim = Fades(rule, "Rule");
-        TitleScene.Event(ruleAnim.states[3], 0.3f, "AnimationFinish");
+        ruleAnim.states[3].Event(0.3f, "AnimationFinish");
         rule.AddComponent<AnimationActive>();
         var ruleController = Add<RuleController>(rule, "_rulePanel", rule);
         Button("CloseButton", rule, ruleController, "OnFadeOut", null, 0, -400);
@@ -152,8 +148,8 @@ public static class HomeScene
         // Options: sliders for BGM and SE, the version text.
         var option = Obj("Option", canvas, tag: "GameController");
         var optionAnim = Fades(option, "Option");
-        TitleScene.Event(optionAnim.states[1], 0.3f, "OnFadeInAnimationFinish");
-        TitleScene.Event(optionAnim.states[3], 0.3f, "OnAnimationFinish");
+        optionAnim.states[1].Event(0.3f, "OnFadeInAnimationFinish");
+        optionAnim.states[3].Event(0.3f, "OnAnimationFinish");
         var back = Image("BackPanel", option).gameObject;
         var panel = Obj("OptionPanel", option);
         var sliders = option.AddComponent<SoundSliderController>();
@@ -170,11 +166,10 @@ public static class HomeScene
         Text("CreditText", board, "Planning, programming, art, sound: the team. Thanks for playing!");
         var creditAnim = credit.AddComponent<Animator>();
         creditAnim.defaultState = "CreditHidden";
-        creditAnim.AddState("CreditHidden");
-        TitleScene.Event(creditAnim.AddState("CreditFadeIn", "IsFadeIn", 0.3f, "CreditShown"), 0, "Show");
+        creditAnim.AddState("CreditHidden").Active("CreditBoard", false);
+        creditAnim.AddState("CreditFadeIn", "IsFadeIn", 0.3f, "CreditShown").Active("CreditBoard", true);
         creditAnim.AddState("CreditShown");
-        TitleScene.Event(creditAnim.AddState("CreditFadeOut", "IsFadeOut", 0.3f, "CreditHidden"), 0.3f, "Hide");
-        Add<ActiveCurve>(credit, "target", board);
+        creditAnim.AddState("CreditFadeOut", "IsFadeOut", 0.3f, "CreditHidden");
 
         // Last, so its Start (which fills the carousel) follows the Start of the views it uses.
         var system = Obj("HomeSystemManager", tag: "GameController");
@@ -248,17 +243,4 @@ public static class HomeScene
         a.AddState(name + "Play", "IsPlay", 2f);
         Add<T>(go, "_maxMinVal", min, "_maxMaxVal", max);
     }
-
-    static void Set(Component c, params object[] fields)
-    {
-        for (int i = 0; i + 1 < fields.Length; i += 2) EngineHost.Set(c, (string)fields[i], fields[i + 1]);
-    }
-}
-
-// Stands in for the credit clip's curve on its board's active flag (the plain Animator animates no properties).
-public class ActiveCurve : MonoBehaviour
-{
-    public GameObject target;
-    void Show() => target.SetActive(true);
-    void Hide() => target.SetActive(false);
 }

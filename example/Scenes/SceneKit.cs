@@ -19,8 +19,13 @@ public static class SceneKit
     public static T Add<T>(GameObject go, params object[] fields) where T : Component
     {
         var c = go.AddComponent<T>();
-        for (int i = 0; i + 1 < fields.Length; i += 2) EngineHost.Set(c, (string)fields[i], fields[i + 1]);
+        Set(c, fields);
         return c;
+    }
+
+    public static void Set(Component c, params object[] fields)
+    {
+        for (int i = 0; i + 1 < fields.Length; i += 2) EngineHost.Set(c, (string)fields[i], fields[i + 1]);
     }
 
     public static Text Text(string name, GameObject parent, string text = "", float x = 0, float y = 0)

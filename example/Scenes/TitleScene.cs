@@ -19,8 +19,8 @@ public static class TitleScene
         var root = Obj("Root");
         var anim = root.AddComponent<Animator>();
         anim.defaultState = "TitleAnimation";
-        Event(anim.AddState("TitleAnimation", null, 2f, "TitleIdle"), 0.5f, "LogicStart");
-        Event(anim.states[0], 2f, "AnimationFinish");
+        anim.AddState("TitleAnimation", null, 2f, "TitleIdle").Event(0.5f, "LogicStart");
+        anim.states[0].Event(2f, "AnimationFinish");
         anim.AddState("TitleIdle");
         var points = new GameObject[3];
         for (int i = 0; i < 3; i++) points[i] = Obj("ShotPoint" + (i + 1), root, -2.6f + 2.6f * i, -6);
@@ -47,11 +47,5 @@ public static class TitleScene
         var cam = Obj("Main Camera", null, 0, y, "MainCamera");
         cam.transform.position = new Vector3(0, y, -10);
         Add<Camera>(cam, "orthographicSize", 5f);
-    }
-
-    public static AnimatorState Event(AnimatorState state, float time, string method, object arg = null)
-    {
-        state.events.Add(new AnimationEventDef { time = time, method = method, arg = arg });
-        return state;
     }
 }

@@ -4,6 +4,5 @@ using UnityEngine;
 public class EnergyBar : MonoBehaviour
 {
     public int valueCurrent = 50;
-    public int valueMin = 0;
     public int valueMax = 100;
 }

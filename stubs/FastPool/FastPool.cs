@@ -16,8 +16,6 @@ public class FastPool
 
     public FastPool(GameObject prefab) { this.prefab = prefab; }
 
-    public int IdleCount { get { idle.RemoveAll(g => g == null); return idle.Count; } }
-
     public GameObject FastInstantiate(Vector3 position, Quaternion rotation, Transform parent)
     {
         GameObject go = null;

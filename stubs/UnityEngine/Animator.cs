@@ -32,9 +32,7 @@ namespace UnityEngine
         public float length { get; internal set; }
         public float normalizedTime { get; internal set; }
         public bool loop => false;
-        public int shortNameHash => name?.GetHashCode() ?? 0;
         public bool IsName(string n) => name != null && (n == name || n == "Base Layer." + name);
-        public bool IsTag(string tag) => false;
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -43,20 +41,16 @@ namespace UnityEngine
         public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
         public string defaultState;
         public List<AnimatorState> states = new List<AnimatorState>();
         public float speed { get; set; } = 1;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         [NonSerialized] AnimatorState current;
         [NonSerialized] float stateTime;
         [NonSerialized] bool fresh;
         [NonSerialized] Dictionary<AnimatorState, List<StateMachineBehaviour>> instances;
-        [NonSerialized] Dictionary<string, object> parameters;
-        Dictionary<string, object> Params => parameters ?? (parameters = new Dictionary<string, object>());
 
         public AnimatorState AddState(string name, string trigger = null, float length = 0, string next = null)
         {
@@ -105,7 +99,6 @@ namespace UnityEngine
             var s = states.FirstOrDefault(x => x.trigger == name);
             if (s != null) Enter(s, true);
         }
-        public void ResetTrigger(string name) { }
         public void Play(string stateName) => Play(stateName, -1, 0);
         public void Play(string stateName, int layer) => Play(stateName, layer, 0);
         public void Play(string stateName, int layer, float normalizedTime)
@@ -115,13 +108,6 @@ namespace UnityEngine
             Enter(s, true);
             if (normalizedTime > 0 && s.length > 0) stateTime = normalizedTime * s.length;
         }
-        public void SetBool(string name, bool value) => Params[name] = value;
-        public bool GetBool(string name) => Params.TryGetValue(name, out var v) && (bool)v;
-        public void SetInteger(string name, int value) => Params[name] = value;
-        public int GetInteger(string name) => Params.TryGetValue(name, out var v) ? (int)v : 0;
-        public void SetFloat(string name, float value) => Params[name] = value;
-        public float GetFloat(string name) => Params.TryGetValue(name, out var v) ? (float)v : 0;
-        public void Rebind() => Enter(Find(defaultState), false);
         public void Update(float deltaTime) => Advance(deltaTime);
 
         // Called by the frame loop with the scaled frame time.

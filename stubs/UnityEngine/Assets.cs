@@ -191,8 +191,6 @@ namespace UnityEngine
             return Directory.GetFiles(dir).Select(f => Path.GetFileNameWithoutExtension(f)).Distinct()
                 .Select(n => Load<T>(path.TrimEnd('/') + "/" + n)).Where(x => x != null).ToArray();
         }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static void UnloadUnusedAssets() { }
     }
 
     // Newtonsoft settings that read fields the way the engine serializes them.

@@ -14,7 +14,6 @@ namespace UnityEngine
         public const float FrameTime = 1f / 60f;
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
-        public static bool HasScene(string name) => scenes.ContainsKey(name);
         public static event Action OnReset;
         public static void Reset()
         {
@@ -50,7 +49,7 @@ namespace UnityEngine
         }
     }
 
-    internal sealed class Timer { public MonoBehaviour owner; public string method; public double due; public float repeat; public long seq; public Object target; }
+    internal sealed class Timer { public MonoBehaviour owner; public string method; public double due; public long seq; public Object target; }
 
     internal static class Engine
     {
@@ -138,7 +137,7 @@ namespace UnityEngine
             if (!EngineHost.scenes.TryGetValue(name, out var build)) throw new ArgumentException("No scene registered as '" + name + "'");
             foreach (var g in objects.ToArray()) if (!g.destroyed && g.tr.parentT == null && !g.keep) DestroyNow(g);
             Compact(); Physics2D.ClearState();
-            Application.loadedLevelName = name; Time.levelLoad = Time.t;
+            Application.loadedLevelName = name;
             int start = components.Count; hold++;
             try { build(); } finally { hold--; }
             int end = components.Count;
@@ -152,7 +151,7 @@ namespace UnityEngine
             inFrame = true;
             try
             {
-                Time.frameCount++; Time.udt = EngineHost.FrameTime; Time.dt = EngineHost.FrameTime * Time.timeScale;
+                Time.frameCount++; Time.dt = EngineHost.FrameTime * Time.timeScale;
                 Time.t += Time.dt; Time.ut += EngineHost.FrameTime;
                 acc += Time.dt;
                 float fdt = Time.fixedDeltaTime;
@@ -182,8 +181,8 @@ namespace UnityEngine
         {
             foreach (var c in components.ToArray()) if (c is MonoBehaviour m && m.live && !m.destroyed && when(m)) Call(m, msg);
         }
-        internal static void AddTimer(MonoBehaviour owner, string method, float time, float repeat) =>
-            timers.Add(new Timer { owner = owner, method = method, due = Time.t + Math.Max(0, time), repeat = repeat, seq = ++seq });
+        internal static void AddTimer(MonoBehaviour owner, string method, float time) =>
+            timers.Add(new Timer { owner = owner, method = method, due = Time.t + Math.Max(0, time), seq = ++seq });
         static void RunTimers()
         {
             for (int guard = 0; guard < 100000; guard++)
@@ -191,14 +190,14 @@ namespace UnityEngine
                 Timer best = null;
                 foreach (var t in timers) if (t.due <= Time.t + 1e-9 && (best == null || t.due < best.due || (t.due == best.due && t.seq < best.seq))) best = t;
                 if (best == null) return;
-                if (best.repeat > 0) best.due += best.repeat; else timers.Remove(best);
+                timers.Remove(best);
                 if (best.target is object) { Destroy(best.target, 0); continue; }
-                if (best.owner.destroyed) { timers.Remove(best); continue; }
+                if (best.owner.destroyed) continue;
                 if (!Call(best.owner, best.method)) Debug.LogError($"Trying to Invoke method: {best.owner.GetType().Name}.{best.method} couldn't be called.");
             }
         }
 
-        // ---- coroutines: kind 0 next frame, 1 end of frame, 2 scaled seconds, 3 another routine, 4 real seconds ----
+        // ---- coroutines: kind 0 next frame, 1 end of frame, 2 scaled seconds, 3 another routine ----
         internal static Coroutine StartCo(MonoBehaviour owner, IEnumerator it, string method)
         {
             if (it == null) return null;
@@ -223,7 +222,6 @@ namespace UnityEngine
             {
                 case WaitForEndOfFrame _: co.kind = 1; co.frame = Time.frameCount + (inFrame && !inEndOfFrame ? 0 : 1); break;
                 case WaitForSeconds w: co.kind = 2; co.until = Time.t + w.seconds; break;
-                case WaitForSecondsRealtime w: co.kind = 4; co.until = Time.ut + w.seconds; break;
                 case Coroutine c: co.kind = 3; co.child = c; break;
                 case IEnumerator e: co.kind = 3; co.child = StartCo(co.owner, e, null); break;
                 default: co.kind = 0; co.frame = Time.frameCount; break;   // null, numbers, WWW (done at once)
@@ -231,7 +229,7 @@ namespace UnityEngine
         }
         static bool Ready(Coroutine co, bool eof) => eof ? co.kind == 1 && Time.frameCount >= co.frame :
             co.kind == 0 ? Time.frameCount > co.frame : co.kind == 2 ? Time.t >= co.until - 1e-9 :
-            co.kind == 4 ? Time.ut >= co.until - 1e-9 : co.kind == 3 && (co.child == null || co.child.done);
+            co.kind == 3 && (co.child == null || co.child.done);
         static void RunCoroutines(bool eof)
         {
             // Repeat so that a routine waiting on another that just finished resumes in the same phase.
@@ -342,25 +340,18 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double t, ut, levelLoad;
-        internal static float dt, udt, scale = 1;
+        internal static double t, ut;
+        internal static float dt, scale = 1;
         public static float time => (float)t;
         public static float deltaTime => dt;
-        public static float smoothDeltaTime => dt;
-        public static float unscaledDeltaTime => udt;
-        public static float unscaledTime => (float)ut;
         public static float realtimeSinceStartup => (float)ut;
-        public static float timeSinceLevelLoad => (float)(t - levelLoad);
-        public static float fixedTime => (float)t;
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get => scale; set => scale = Math.Max(0, value); }
-        internal static void Reset() { t = ut = levelLoad = 0; dt = udt = 0; scale = 1; frameCount = 0; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { t = ut = 0; dt = 0; scale = 1; frameCount = 0; fixedDeltaTime = 0.02f; }
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -372,30 +363,16 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
         public static int targetFrameRate { get; set; } = -1;
         public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".puzzle-game-data");
-        public static string temporaryCachePath => Path.GetTempPath();
-        public static string dataPath => AppContext.BaseDirectory;
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static bool isMobilePlatform => false;
-        public static bool runInBackground { get; set; }
-        public static string version { get; set; } = "1.0";
-        public static bool QuitRequested { get; set; }
-        public static void Quit() => QuitRequested = true;
     }
 
     public static class Screen
     {
         public static int width => 640;
         public static int height => 1136;
-        public static float dpi => 326;
-        public static int sleepTimeout { get; set; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
         static void W(string s) { if (EngineHost.LogToStdout) Console.Out.WriteLine(s); else Console.Error.WriteLine(s); }
         static string S(object m) => m?.ToString() ?? "Null";
         public static void Log(object message) => W(S(message));
@@ -405,16 +382,6 @@ namespace UnityEngine
         public static void LogError(object message) => W("Error: " + S(message));
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => W("Exception: " + e);
-        public static void LogFormat(string format, params object[] args) => W(string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-        public static void Break() { }
     }
 }

@@ -5,23 +5,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     // Orthographic screen/world conversion on the 640 x 1136 screen from the camera's position and size.
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5;
-        public bool orthographic { get; set; } = true;
         public float fieldOfView { get; set; } = 60;
         public float depth { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000;
-        public Color backgroundColor { get; set; } = Color.black;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.SolidColor;
-        public int cullingMask { get; set; } = -1;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
-        public float aspect => Screen.width / (float)Screen.height;
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
         public static Camera current => main;
         float Unit => 2 * orthographicSize / Screen.height;
@@ -35,52 +25,28 @@ namespace UnityEngine
             var c = transform.position;
             return new Vector3((w.x - c.x) / Unit + Screen.width / 2f, (w.y - c.y) / Unit + Screen.height / 2f, w.z - c.z);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
-        public Vector3 WorldToViewportPoint(Vector3 w) { var s = WorldToScreenPoint(w); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-        public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        public void Render() { }
     }
 
     public class Material : Object
     {
-        public Material() { }
         public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
         public Material(Shader shader) { this.shader = shader; }
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public void SetColor(string name, Color c) => color = c;
-        public Color GetColor(string name) => color;
     }
     public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public Material material { get; set; } = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
         public Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, Vector3.one));
     }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-    }
-    public class MeshRenderer : Renderer { }
-    public class LineRenderer : Renderer
-    {
-        public int positionCount { get; set; }
-        public void SetPosition(int index, Vector3 position) { }
-        public void SetWidth(float start, float end) { }
-        public void SetColors(Color start, Color end) { }
-        public void SetVertexCount(int count) => positionCount = count;
     }
 
     public class Sprite : Object
@@ -96,15 +62,11 @@ namespace UnityEngine
     }
 
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public class Texture : Object
     {
         internal int w, h;
         public virtual int width { get => w; set => w = value; }
         public virtual int height { get => h; set => h = value; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
     }
     // A blank texture: pixel calls do nothing.
     public class Texture2D : Texture
@@ -116,12 +78,6 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
-        public void SetPixel(int x, int y, Color c) { }
-        public Color GetPixel(int x, int y) => Color.clear;
-        public byte[] EncodeToPNG() => new byte[0];
-        public byte[] EncodeToJPG() => new byte[0];
-        public bool LoadImage(byte[] data) => true;
-        public void Resize(int width, int height) { w = width; h = height; }
         internal static Texture2D FromFile(string file, string name)
         {
             int w = 1, h = 1;
@@ -139,9 +95,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; set; }
-        public int samples { get; set; }
-        public int frequency { get; set; } = 44100;
-        public int channels { get; set; } = 2;
     }
     // Keeps what the game sets; PlayOneShot records the clip in lastOneShot and leaves clip as it was.
     public class AudioSource : Behaviour
@@ -150,10 +103,7 @@ namespace UnityEngine
         public float volume { get; set; } = 1;
         public float pitch { get; set; } = 1;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
-        public float spatialBlend { get; set; }
         public int priority { get; set; } = 128;
         public bool isPlaying { get; private set; }
         public AudioClip lastOneShot { get; private set; }
@@ -164,12 +114,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = clip != null;
-    }
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1;
-        public static bool pause { get; set; }
     }
 
     // Done at once; a blank texture.
@@ -179,27 +123,23 @@ namespace UnityEngine
         public WWW(string url, WWWForm form) : this(url) { }
         public WWW(string url, byte[] postData) : this(url) { }
         public string url { get; }
-        public bool isDone => true;
         public float progress => 1;
         public string error => null;
         public string text => "";
         public byte[] bytes => new byte[0];
         Texture2D tex;
         public Texture2D texture => tex ?? (tex = new Texture2D(1, 1) { name = url });
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
         public void Dispose() { }
     }
-    public class WWWForm { public void AddField(string name, string value) { } public void AddField(string name, int value) { } public void AddBinaryData(string name, byte[] data) { } }
+    public class WWWForm { public void AddField(string name, string value) { } public void AddField(string name, int value) { } }
 
     // No particles are ever alive.
     public class ParticleSystem : Component
     {
         public int particleCount => 0;
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
         public bool loop { get; set; }
         public float duration { get; set; } = 1;
-        public Color startColor { get; set; } = Color.white;
         public void Play() => isPlaying = true;
         public void Play(bool withChildren) => isPlaying = true;
         public void Stop() => isPlaying = false;
@@ -208,25 +148,14 @@ namespace UnityEngine
         public void Pause() => isPlaying = false;
         public bool IsAlive() => false;
         public bool IsAlive(bool withChildren) => false;
-        public void Emit(int count) { }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
         public float scaleFactor { get; set; } = 1;
     }
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-    }
-    public class CanvasRenderer : Component { }
 }

@@ -6,7 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
     public class Rigidbody2D : Component
     {
@@ -15,23 +14,12 @@ namespace UnityEngine
         public float gravityScale { get; set; } = 1;
         public float mass { get; set; } = 1;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
         public bool simulated { get; set; } = true;
         public bool freezeRotation { get; set; }
-        public RigidbodyType2D bodyType { get => isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; set => isKinematic = value != RigidbodyType2D.Dynamic; }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public float rotation { get => transform.eulerAngles.z; set => transform.eulerAngles = new Vector3(0, 0, value); }
         // Force: velocity changes by F / m over one physics step.
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
         public void AddForce(Vector2 force, ForceMode2D mode) { if (mass > 0) velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1); }
-        public void AddTorque(float torque) { if (mass > 0) angularVelocity += torque / mass * Time.fixedDeltaTime; }
-        public void MovePosition(Vector2 p) => position = p;
-        public void MoveRotation(float angle) => rotation = angle;
-        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0; }
-        public void WakeUp() { }
-        public bool IsSleeping() => false;
-        public bool IsAwake() => true;
         internal bool Dynamic => !isKinematic && simulated;
     }
 
@@ -52,7 +40,6 @@ namespace UnityEngine
             }
         }
         public bool OverlapPoint(Vector2 p) => bounds.Contains(p);
-        public bool IsTouching(Collider2D other) => Physics2D.Touching(this, other);
     }
     public class BoxCollider2D : Collider2D
     {
@@ -69,16 +56,11 @@ namespace UnityEngine
     {
         public Vector2[] points { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
-        public int pathCount => 1;
-        public Vector2[] GetPath(int index) => points ?? new Vector2[0];
-        public void SetPath(int index, Vector2[] path) => points = path;
         internal override Vector2 LocalSize => points == null || points.Length == 0 ? size : new Vector2(points.Max(p => p.x) - points.Min(p => p.x), points.Max(p => p.y) - points.Min(p => p.y));
         internal override Vector2 LocalCenter => points == null || points.Length == 0 ? offset
             : offset + new Vector2((points.Max(p => p.x) + points.Min(p => p.x)) / 2, (points.Max(p => p.y) + points.Min(p => p.y)) / 2);
     }
-    public class EdgeCollider2D : Collider2D { public Vector2[] points { get; set; } = new Vector2[0]; }
 
-    public class ContactPoint2D { public Vector2 point { get; internal set; } public Vector2 normal { get; internal set; } }
     public class Collision2D
     {
         public GameObject gameObject => collider?.gameObject;
@@ -88,7 +70,6 @@ namespace UnityEngine
         public Rigidbody2D rigidbody { get; internal set; }
         public Rigidbody2D otherRigidbody { get; internal set; }
         public Vector2 relativeVelocity { get; internal set; }
-        public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
         public bool enabled => true;
     }
     public struct RaycastHit2D
@@ -109,7 +90,7 @@ namespace UnityEngine
         public static bool queriesHitTriggers { get; set; } = true;
         public static float friction { get; set; } = 0.4f;
         static float Slow(float v, float by) => Math.Sign(v) * Math.Max(0, Math.Abs(v) - by);
-        public const int DefaultRaycastLayers = -5, AllLayers = -1;
+        public const int AllLayers = -1;
         const float Touch = 0.01f;   // solid boxes this close count as touching
         static readonly HashSet<(Collider2D, Collider2D)> solid = new HashSet<(Collider2D, Collider2D)>(), triggers = new HashSet<(Collider2D, Collider2D)>();
         internal static void ClearState() { solid.Clear(); triggers.Clear(); }
@@ -123,7 +104,6 @@ namespace UnityEngine
         static List<Collider2D> Active() => Engine.components.OfType<Collider2D>().Where(Live).ToList();
         static (float, float) Overlap(Bounds a, Bounds b) =>
             (Math.Min(a.max.x, b.max.x) - Math.Max(a.min.x, b.min.x), Math.Min(a.max.y, b.max.y) - Math.Max(a.min.y, b.min.y));
-        internal static bool Touching(Collider2D a, Collider2D b) => solid.Contains(Key(a, b)) || triggers.Contains(Key(a, b));
         static (Collider2D, Collider2D) Key(Collider2D a, Collider2D b) => a.id < b.id ? (a, b) : (b, a);
 
         internal static void Step(float dt)
@@ -223,7 +203,6 @@ namespace UnityEngine
             t0 = Math.Max(t0, a); t1 = Math.Min(t1, b); return t0 <= t1;
         }
         public static Collider2D OverlapPoint(Vector2 point) => Raycast(point, Vector2.zero).collider;
-        public static Collider2D[] OverlapPointAll(Vector2 point) => Active().Where(c => Contains(c.bounds, point)).ToArray();
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) => OverlapCircleAll(point, radius, AllLayers);
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) => Active().Where(c =>
         {
@@ -231,14 +210,11 @@ namespace UnityEngine
             var b = c.bounds; var q = new Vector2(Mathf.Clamp(point.x, b.min.x, b.max.x), Mathf.Clamp(point.y, b.min.y, b.max.y));
             return (q - point).sqrMagnitude <= radius * radius;
         }).ToArray();
-        public static Collider2D OverlapCircle(Vector2 point, float radius) => OverlapCircleAll(point, radius).FirstOrDefault();
         public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB) => OverlapAreaAll(pointA, pointB, AllLayers);
         public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask)
         {
             var area = new Bounds((pointA + pointB) / 2, new Vector3(Math.Abs(pointA.x - pointB.x), Math.Abs(pointA.y - pointB.y), 0));
             return Active().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.Intersects(area)).ToArray();
         }
-        public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB) => OverlapAreaAll(pointA, pointB).FirstOrDefault();
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true) { }
     }
 }

@@ -4,13 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace UnityEngine
-{
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public class Font : Object { }
-}
-
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
@@ -36,10 +29,6 @@ namespace UnityEngine.Events
         public void AddPersistentListener(GameObject target, string method, object arg = null) => AddPersistent(target, null, null, method, arg);
         internal void AddPersistent(Object target, string path, string component, string method, object arg) =>
             P.Add(new PersistentCall { target = target, targetPath = path, component = component, method = method, arg = arg });
-        public void RemoveAllPersistentListeners() => P.Clear();
-        public int GetPersistentEventCount() => P.Count;
-        public string GetPersistentMethodName(int index) => P[index].method;
-        public Object GetPersistentTarget(int index) => P[index].target;
         protected void InvokePersistent(object value, bool hasValue)
         {
             foreach (var p in P.ToArray())
@@ -87,19 +76,14 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get; set; }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
         void OnEnable() { if (current == null) current = this; }
     }
-    public class BaseInputModule : UIBehaviour { }
-    public class StandaloneInputModule : BaseInputModule { }
     public class BaseEventData
     {
         public BaseEventData() { }
         public BaseEventData(EventSystem eventSystem) { }
         public bool used { get; private set; }
         public void Use() => used = true;
-        public GameObject selectedObject { get; set; }
     }
     public class PointerEventData : BaseEventData
     {
@@ -108,25 +92,13 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
-        public int clickCount { get; set; }
         public InputButton button { get; set; }
-        public bool dragging { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public GameObject pointerEnter { get; set; }
     }
     public interface IEventSystemHandler { }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -135,56 +107,29 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; }
-        public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas => GetComponentInParent<Canvas>();
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
-        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) => color = target;
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetLayoutDirty() { }
     }
-    public class MaskableGraphic : Graphic { public bool maskable { get; set; } = true; }
+    public class MaskableGraphic : Graphic { }
     public class Text : MaskableGraphic
     {
         [SerializeField] string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-        public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public float lineSpacing { get; set; } = 1;
-        public float preferredWidth => m_Text.Length * fontSize * 0.6f;
-        public float preferredHeight => fontSize * 1.2f;
     }
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get => sprite; set => sprite = value; }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public float fillAmount { get; set; } = 1;
-        public bool fillClockwise { get; set; } = true;
-        public int fillOrigin { get; set; }
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize() { }
     }
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
     }
     public class Selectable : UIBehaviour
     {
         [SerializeField] bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get; set; }
-        public bool IsInteractable() => m_Interactable;
         public virtual void Select() { }
     }
     public class Button : Selectable
@@ -193,34 +138,21 @@ namespace UnityEngine.UI
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
         public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
     }
-    public class Toggle : Selectable
-    {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        [SerializeField] bool m_IsOn;
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public bool isOn { get => m_IsOn; set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
-    }
     // Setting value clamps it to [minValue, maxValue] and fires onValueChanged when it changes.
     public class Slider : Selectable
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
-        [SerializeField] bool m_WholeNumbers;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
         public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public Direction direction { get; set; }
-        public RectTransform fillRect { get; set; }
-        public RectTransform handleRect { get; set; }
         public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value); } }
         public virtual float value { get => m_Value; set => Set(value); }
-        public float normalizedValue { get => m_MaxValue == m_MinValue ? 0 : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue); set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
         void Set(float v)
         {
             v = Mathf.Clamp(v, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers) v = Mathf.Round(v);
             if (v == m_Value) return;
             m_Value = v; m_OnValueChanged?.Invoke(v);
         }
@@ -232,28 +164,17 @@ namespace UnityEngine.UI
         public ScaleMode uiScaleMode { get; set; }
         public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
         public ScreenMatchMode screenMatchMode { get; set; }
-        public float matchWidthOrHeight { get; set; }
         public float scaleFactor { get; set; } = 1;
     }
-    public class GraphicRaycaster : UIBehaviour { }
-    public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
-    public class Shadow : UIBehaviour { public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f); public Vector2 effectDistance { get; set; } = new Vector2(1, -1); }
-    public class Outline : Shadow { }
 }
 
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public bool IsValid() => name != null;
-    }
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Application.LoadLevel(sceneName);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Application.LoadLevel(sceneName);
-        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName };
     }
 }
 
@@ -263,14 +184,11 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
     // Ready after Initialize; Show reports at once. The host sets SimulateReady / SimulateResult.
     public static class Advertisement
     {
         public static bool isInitialized { get; private set; }
-        public static bool isSupported => true;
-        public static bool isShowing => false;
         public static bool testMode { get; private set; }
         public static string gameId { get; private set; }
         public static bool SimulateReady { get; set; } = true;

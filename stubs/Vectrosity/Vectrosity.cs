@@ -12,16 +12,11 @@ namespace Vectrosity
         static GameObject canvas;
         static VectorLine() => EngineHost.OnReset += () => canvas = null;
 
-        public string name;
-        public float lineWidth;
-        public Material material;
         public List<Vector2> points2 { get; }
-        public GameObject lineObject { get; private set; }   // the line's object under VectorCanvas
-        public int drawnCount { get; private set; }           // points at the last Draw
+        GameObject lineObject;   // the line's object under VectorCanvas
 
         public VectorLine(string name, Vector2[] points, Material material, float width, LineType lineType, Joins joins)
         {
-            this.name = name; this.material = material; lineWidth = width;
             points2 = new List<Vector2>(points ?? new Vector2[0]);
             lineObject = new GameObject(name);
             lineObject.transform.SetParent(Host().transform, false);
@@ -40,7 +35,7 @@ namespace Vectrosity
 
         public static void SetCanvasCamera(Camera camera) => Host().GetComponent<Canvas>().worldCamera = camera;
 
-        public void Draw() => drawnCount = points2.Count;
+        public void Draw() { }
 
         public static void Destroy(ref VectorLine line)
         {
