@@ -6,7 +6,7 @@ public class IMobileSdkAdsUnityPlugin : MonoBehaviour
     public enum AdType { Static }
     public enum AdAlignPosition { Center }
     public enum AdValignPosition { Bottom }
-    public enum ImobileSdkAdsInlineAdOrientation { Portrait, Landscape }
+    public enum ImobileSdkAdsInlineAdOrientation { Landscape = 1 }
 
     public static ImobileSdkAdsInlineAdOrientation inlinieAdOrientation;
     static IMobileSdkAdsUnityPlugin() => EngineHost.OnReset += () => inlinieAdOrientation = default;

@@ -32,7 +32,6 @@ namespace UnionAssets.FLE
 
         public void addEventListener(string eventName, EventHandlerFunction handler) => Of(plain, eventName).Add(handler);
         public void addEventListener(string eventName, DataEventHandlerFunction handler) => Of(withData, eventName).Add(handler);
-        public void removeEventListener(string eventName, EventHandlerFunction handler) { if (plain.TryGetValue(eventName, out var l)) l.Remove(handler); }
         public void removeEventListener(string eventName, DataEventHandlerFunction handler) { if (withData.TryGetValue(eventName, out var l)) l.Remove(handler); }
         public void clearEvents() { plain.Clear(); withData.Clear(); }
 

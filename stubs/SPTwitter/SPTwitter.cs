@@ -6,7 +6,6 @@ using UnityEngine;
 
 public class TwitterUserInfo
 {
-    public string name = "player";
     public void LoadProfileImage() { }
     public void LoadBackgroundImage() { }
 }

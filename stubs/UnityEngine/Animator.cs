@@ -31,7 +31,6 @@ namespace UnityEngine
         internal string name;
         public float length { get; internal set; }
         public float normalizedTime { get; internal set; }
-        public bool loop => false;
         public bool IsName(string n) => name != null && (n == name || n == "Base Layer." + name);
     }
 
@@ -59,7 +58,6 @@ namespace UnityEngine
             if (defaultState == null) defaultState = name;
             return s;
         }
-        public bool isInitialized => current != null;
         public string CurrentStateName => current?.name;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info(current);
         AnimatorStateInfo Info(AnimatorState s) => new AnimatorStateInfo
@@ -100,7 +98,6 @@ namespace UnityEngine
             if (s != null) Enter(s, true);
         }
         public void Play(string stateName) => Play(stateName, -1, 0);
-        public void Play(string stateName, int layer) => Play(stateName, layer, 0);
         public void Play(string stateName, int layer, float normalizedTime)
         {
             var s = Find(stateName);
@@ -108,7 +105,6 @@ namespace UnityEngine
             Enter(s, true);
             if (normalizedTime > 0 && s.length > 0) stateTime = normalizedTime * s.length;
         }
-        public void Update(float deltaTime) => Advance(deltaTime);
 
         // Called by the frame loop with the scaled frame time.
         internal void Advance(float dt)

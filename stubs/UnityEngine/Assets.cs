@@ -119,7 +119,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; } = "";
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
     }
 
     // Files under EngineHost.ResourcesPath: <path>.json (ScriptableObject), .prefab (GameObject asset),
@@ -183,13 +182,6 @@ namespace UnityEngine
                 dir = entries.FirstOrDefault(e => string.Equals(Path.GetFileName(e), parts[i], StringComparison.OrdinalIgnoreCase));
             }
             return dir;
-        }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var dir = Path.Combine(EngineHost.ResourcesPath, path);
-            if (!Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir).Select(f => Path.GetFileNameWithoutExtension(f)).Distinct()
-                .Select(n => Load<T>(path.TrimEnd('/') + "/" + n)).Where(x => x != null).ToArray();
         }
     }
 

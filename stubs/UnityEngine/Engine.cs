@@ -49,7 +49,7 @@ namespace UnityEngine
         }
     }
 
-    internal sealed class Timer { public MonoBehaviour owner; public string method; public double due; public long seq; public Object target; }
+    internal sealed class Timer { public MonoBehaviour owner; public string method; public double due; public long seq; }
 
     internal static class Engine
     {
@@ -94,10 +94,9 @@ namespace UnityEngine
             if (en && !c.live) { c.live = true; Call(c, "OnEnable"); }
             else if (!en && c.live) { c.live = false; Call(c, "OnDisable"); }
         }
-        internal static void Destroy(Object o, float t)
+        internal static void Destroy(Object o)
         {
             if (o is null || o.destroyed) return;
-            if (t > 0) { timers.Add(new Timer { target = o, due = Time.t + t, seq = ++seq }); return; }
             if (!o.pendingDestroy) { o.pendingDestroy = true; pending.Add(o); }
         }
         internal static void DestroyNow(Object o)
@@ -129,7 +128,7 @@ namespace UnityEngine
         internal static void Compact()
         {
             objects.RemoveAll(g => g.destroyed); components.RemoveAll(c => c.destroyed);
-            timers.RemoveAll(t => (t.owner is object && t.owner.destroyed) || (t.target is object && t.target.destroyed));
+            timers.RemoveAll(t => t.owner.destroyed);
             coroutines.RemoveAll(c => c.done);
         }
         internal static void LoadScene(string name)
@@ -191,14 +190,13 @@ namespace UnityEngine
                 foreach (var t in timers) if (t.due <= Time.t + 1e-9 && (best == null || t.due < best.due || (t.due == best.due && t.seq < best.seq))) best = t;
                 if (best == null) return;
                 timers.Remove(best);
-                if (best.target is object) { Destroy(best.target, 0); continue; }
                 if (best.owner.destroyed) continue;
                 if (!Call(best.owner, best.method)) Debug.LogError($"Trying to Invoke method: {best.owner.GetType().Name}.{best.method} couldn't be called.");
             }
         }
 
-        // ---- coroutines: kind 0 next frame, 1 end of frame, 2 scaled seconds, 3 another routine ----
-        internal static Coroutine StartCo(MonoBehaviour owner, IEnumerator it, string method)
+        // ---- coroutines: kind 0 next frame, 1 end of frame, 3 another routine ----
+        internal static Coroutine StartCo(MonoBehaviour owner, IEnumerator it)
         {
             if (it == null) return null;
             if (owner.go == null || owner.destroyed || owner.go.asset || !owner.go.activeInHierarchy)
@@ -206,7 +204,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, it = it, method = method };
+            var co = new Coroutine { owner = owner, it = it };
             coroutines.Add(co); Step(co);
             return co;
         }
@@ -221,14 +219,13 @@ namespace UnityEngine
             switch (co.it.Current)
             {
                 case WaitForEndOfFrame _: co.kind = 1; co.frame = Time.frameCount + (inFrame && !inEndOfFrame ? 0 : 1); break;
-                case WaitForSeconds w: co.kind = 2; co.until = Time.t + w.seconds; break;
                 case Coroutine c: co.kind = 3; co.child = c; break;
-                case IEnumerator e: co.kind = 3; co.child = StartCo(co.owner, e, null); break;
+                case IEnumerator e: co.kind = 3; co.child = StartCo(co.owner, e); break;
                 default: co.kind = 0; co.frame = Time.frameCount; break;   // null, numbers, WWW (done at once)
             }
         }
         static bool Ready(Coroutine co, bool eof) => eof ? co.kind == 1 && Time.frameCount >= co.frame :
-            co.kind == 0 ? Time.frameCount > co.frame : co.kind == 2 ? Time.t >= co.until - 1e-9 :
+            co.kind == 0 ? Time.frameCount > co.frame :
             co.kind == 3 && (co.child == null || co.child.done);
         static void RunCoroutines(bool eof)
         {
@@ -267,7 +264,7 @@ namespace UnityEngine
             {
                 var ps = m.GetParameters();
                 var r = m.Invoke(target, ps.Length == 0 ? null : new[] { arg == NoArg ? Default(ps[0].ParameterType) : Coerce(arg, ps[0].ParameterType) });
-                if (r is IEnumerator e && target is MonoBehaviour mb) StartCo(mb, e, name);
+                if (r is IEnumerator e && target is MonoBehaviour mb) StartCo(mb, e);
             }
             catch (TargetInvocationException e) { Report(e.InnerException ?? e); }
             catch (Exception e) { Report(e); }
@@ -351,7 +348,7 @@ namespace UnityEngine
         internal static void Reset() { t = ut = 0; dt = 0; scale = 1; frameCount = 0; fixedDeltaTime = 0.02f; }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
     public static class Application
     {
@@ -376,11 +373,8 @@ namespace UnityEngine
         static void W(string s) { if (EngineHost.LogToStdout) Console.Out.WriteLine(s); else Console.Error.WriteLine(s); }
         static string S(object m) => m?.ToString() ?? "Null";
         public static void Log(object message) => W(S(message));
-        public static void Log(object message, Object context) => W(S(message));
         public static void LogWarning(object message) => W("Warning: " + S(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => W("Error: " + S(message));
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => W("Exception: " + e);
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }

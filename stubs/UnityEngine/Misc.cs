@@ -1,5 +1,4 @@
 // Stand-in for Unity's camera, renderers, audio, textures, WWW, particles and canvas (UnityEngine): plain values, no output.
-using System;
 using System.IO;
 using System.Linq;
 
@@ -11,9 +10,7 @@ namespace UnityEngine
     {
         public float orthographicSize { get; set; } = 5;
         public float fieldOfView { get; set; } = 60;
-        public float depth { get; set; }
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-        public static Camera current => main;
         float Unit => 2 * orthographicSize / Screen.height;
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -29,19 +26,11 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
-        public Material(Shader shader) { this.shader = shader; }
-        public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
     }
-    public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
 
     public class Renderer : Component
     {
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingOrder { get; set; }
-        public Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, Vector3.one));
     }
     public class SpriteRenderer : Renderer
     {
@@ -54,14 +43,11 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100;
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, texture?.name ?? "");
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { var s = Create(texture, rect, pivot); s.pixelsPerUnit = pixelsPerUnit; return s; }
         internal static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, string name) => new Sprite { texture = texture, rect = rect, pivot = pivot, name = name };
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
     public class Texture : Object
     {
         internal int w, h;
@@ -75,9 +61,7 @@ namespace UnityEngine
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) { w = width; h = height; this.format = format; }
         public void ReadPixels(Rect source, int destX, int destY) { }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
         internal static Texture2D FromFile(string file, string name)
         {
             int w = 1, h = 1;
@@ -94,7 +78,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; set; }
     }
     // Keeps what the game sets; PlayOneShot records the clip in lastOneShot and leaves clip as it was.
     public class AudioSource : Behaviour
@@ -104,58 +87,31 @@ namespace UnityEngine
         public float pitch { get; set; } = 1;
         public bool loop { get; set; }
         public float time { get; set; }
-        public int priority { get; set; } = 128;
         public bool isPlaying { get; private set; }
         public AudioClip lastOneShot { get; private set; }
-        public int oneShotCount { get; private set; }
         public void Play() { isPlaying = clip != null; time = 0; }
-        public void Play(ulong delay) => Play();
-        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; oneShotCount++; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
+        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
     }
 
     // Done at once; a blank texture.
-    public class WWW : IDisposable
+    public class WWW
     {
         public WWW(string url) { this.url = url; }
-        public WWW(string url, WWWForm form) : this(url) { }
-        public WWW(string url, byte[] postData) : this(url) { }
         public string url { get; }
-        public float progress => 1;
-        public string error => null;
-        public string text => "";
-        public byte[] bytes => new byte[0];
         Texture2D tex;
         public Texture2D texture => tex ?? (tex = new Texture2D(1, 1) { name = url });
-        public void Dispose() { }
     }
-    public class WWWForm { public void AddField(string name, string value) { } public void AddField(string name, int value) { } }
 
     // No particles are ever alive.
     public class ParticleSystem : Component
     {
         public int particleCount => 0;
-        public bool isPlaying { get; private set; }
-        public bool loop { get; set; }
-        public float duration { get; set; } = 1;
-        public void Play() => isPlaying = true;
-        public void Play(bool withChildren) => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Stop(bool withChildren) => isPlaying = false;
-        public void Clear() { }
-        public void Pause() => isPlaying = false;
-        public bool IsAlive() => false;
-        public bool IsAlive(bool withChildren) => false;
     }
 
     public class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public float scaleFactor { get; set; } = 1;
     }
 }

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Force }
 
     public class Rigidbody2D : Component
     {
@@ -27,7 +27,6 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public Rigidbody2D attachedRigidbody => Physics2D.BodyOf(this);
         internal virtual Vector2 LocalSize => Vector2.one;
         internal virtual Vector2 LocalCenter => offset;
         // An axis-aligned box from the collider's size and offset, placed by position and scale (rotation ignored).
@@ -39,7 +38,6 @@ namespace UnityEngine
                 return new Bounds(new Vector3(c.x, c.y, 0), new Vector3(Math.Abs(sz.x * s.x), Math.Abs(sz.y * s.y), 0));
             }
         }
-        public bool OverlapPoint(Vector2 p) => bounds.Contains(p);
     }
     public class BoxCollider2D : Collider2D
     {
@@ -64,23 +62,18 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject => collider?.gameObject;
-        public Transform transform => collider?.transform;
         public Collider2D collider { get; internal set; }
         public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody { get; internal set; }
         public Rigidbody2D otherRigidbody { get; internal set; }
         public Vector2 relativeVelocity { get; internal set; }
-        public bool enabled => true;
     }
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
         public float fraction { get; internal set; }
-        public Transform transform => collider?.transform;
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -202,7 +195,6 @@ namespace UnityEngine
             float a = (lo - o) / d, b = (hi - o) / d; if (a > b) (a, b) = (b, a);
             t0 = Math.Max(t0, a); t1 = Math.Min(t1, b); return t0 <= t1;
         }
-        public static Collider2D OverlapPoint(Vector2 point) => Raycast(point, Vector2.zero).collider;
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) => OverlapCircleAll(point, radius, AllLayers);
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) => Active().Where(c =>
         {
