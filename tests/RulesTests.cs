@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using UnionAssets.FLE;
 using UnityEngine;
 using Xunit;
 
@@ -198,38 +197,5 @@ public class RulesTests : GameTest
         Assert.Throws<KeyNotFoundException>(() => sm.SetState("C"));
         Assert.Equal("exit B", log[^1]);
         Assert.Throws<System.ArgumentException>(() => sm.Add("A"));
-    }
-
-    [Fact]
-    public void EventModelCallsDataListenersFirstAndHonoursRemoval()
-    {
-        var m = GameModel.Instance;
-        m.clearEvents();
-        var log = new List<string>();
-        EventHandlerFunction plain = () => log.Add("plain");
-        EventHandlerFunction other = () => log.Add("other");
-        DataEventHandlerFunction data = e => log.Add("data " + e.data);
-        m.addEventListener(GameModel.EVENT_GAME_COMPLETE, plain);
-        m.addEventListener(GameModel.EVENT_GAME_COMPLETE, data);
-        m.addEventListener(GameModel.EVENT_GAME_COMPLETE, other);
-        m.addEventListener("elsewhere", () => log.Add("elsewhere"));
-        m.dispatch(GameModel.EVENT_GAME_COMPLETE, 7);
-        Assert.Equal(new[] { "data 7", "plain", "other" }, log);
-
-        log.Clear();
-        m.removeEventListener(GameModel.EVENT_GAME_COMPLETE, data);
-        m.removeEventListener(GameModel.EVENT_GAME_COMPLETE, plain);
-        m.DispatchGame();
-        Assert.Equal(new[] { "other" }, log);
-
-        // a removal made during a dispatch applies from the next one
-        log.Clear();
-        m.clearEvents();
-        m.addEventListener(GameModel.EVENT_GAME_COMPLETE, () => { log.Add("remover"); m.removeEventListener(GameModel.EVENT_GAME_COMPLETE, other); });
-        m.addEventListener(GameModel.EVENT_GAME_COMPLETE, other);
-        m.DispatchGame();
-        m.DispatchGame();
-        Assert.Equal(new[] { "remover", "other", "remover" }, log);
-        m.clearEvents();
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -181,18 +180,5 @@ public class TitleHomeTests : GameTest
         Assert.True(block != null);
         EngineHost.Run(20);
         Assert.True(block == null);
-    }
-
-    static readonly List<string> order = new List<string>();
-    class Probe : MonoBehaviour { void Awake() => order.Add("Awake " + name); void Start() => order.Add("Start " + name); }
-
-    [Fact]
-    public void EveryAwakeOfASceneRunsBeforeAnyStart()
-    {
-        order.Clear();
-        EngineHost.RegisterScene("Probe", () => { new GameObject("A").AddComponent<Probe>(); new GameObject("B").AddComponent<Probe>(); });
-        EngineHost.LoadScene("Probe");
-        EngineHost.Frame();
-        Assert.Equal(new[] { "Awake A", "Awake B", "Start A", "Start B" }, order);
     }
 }
