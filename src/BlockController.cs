@@ -172,6 +172,7 @@ public class BlockController : BaseMonoBehaviour, IFastPoolItem
 		
 		_awakeFlag = false;
 		_startFlag = false;
+		_pitchWakuFlag = false;
 	}
 
 	#endregion IPoolEvent
@@ -375,7 +376,7 @@ public class BlockController : BaseMonoBehaviour, IFastPoolItem
 		// 固定されるブロックが黄色ゾーンに入ったら
 		if (!_pitchWakuFlag ) {
 			// Only the first fixed block that enters the yellow zone raises the pitch, and only
-			// once per block life. _pitchWakuFlag is not cleared on pool return.
+			// once per block life. _pitchWakuFlag is cleared on pool return.
 			if (_fixedFlag && "PitchWaku" == col.gameObject.name) {
 
 				SoundSystemManager.SetPitchBgm (1.2f);

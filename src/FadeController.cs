@@ -28,11 +28,11 @@ public class FadeController : SingletonMonoBehaviourFast<FadeController> {
 		//  他のシーンでもこのオブジェクトを呼び出したい時はAwakeではなくOnLevelWasLoadedと書いてもいいかも
 		base.Awake();
 
-		// Only the first instance is kept. A later copy removes this component, and the survivor
+		// Only the first instance is kept. A later copy removes its object, and the survivor
 		// persists across scene loads.
 		if(this != Instance)
 		{
-			Destroy (this);
+			Destroy (this.gameObject);
 			return;
 		}
 

@@ -187,7 +187,10 @@ public class HomeSystemManager : SingletonMonoBehaviourFast<HomeSystemManager> {
         // ランキングの表示処理
         JSONObject obj = new JSONObject(message).GetField("result");
         // Only the "result" field of the message is serialized again and turned into the DTO. If
-        // that field is missing, obj is null and this line throws.
+        // that field is missing, the list is left as it was.
+        if (null == obj) {
+            return;
+        }
         GetRankingDto dto = JsonUtil.GetDeserialize<GetRankingDto>(obj.ToString());
         BaseView<RankingListView>.Instance.SetRankingListView(dto);
     }

@@ -49,7 +49,7 @@ public class RankingListView : BaseView<RankingListView> {
 		var bottomOrderDto = orderDtoList.Where(orderDto => orderDto.row > myOrderDto.row).FirstOrDefault();
 		
 		// ランキング上部分に表示する値を取得
-		var topOrderDto = orderDtoList.Where(orderDto => orderDto.row < myOrderDto.row).FirstOrDefault();
+		var topOrderDto = orderDtoList.Where(orderDto => orderDto.row < myOrderDto.row).LastOrDefault();
 		
 		// ランキング上部分に表示する値を設定
 		if(topOrderDto != null) {

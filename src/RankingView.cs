@@ -42,11 +42,12 @@ public class RankingView : MonoBehaviour {
 	}
 
 	private IEnumerator ImageWWWStart() {
-		_www = new WWW (_iconUrl);
-		yield return _www;
+		WWW www = new WWW (_iconUrl);
+		yield return www;
 
 		// Pivot at the bottom-left corner; the sprite covers the full downloaded texture.
-		_icon.sprite = Sprite.Create(_www.texture, new Rect(0, 0, _www.texture.width, _www.texture.height), Vector2.zero);
+		_icon.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
+		www.Dispose();
 	}
 
 	/// <summary>

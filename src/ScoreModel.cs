@@ -78,8 +78,8 @@ public class ScoreModel : BaseModel<ScoreModel> {
 		if (0.0f >= bonusScore) {
 			return 0;
 		}
-		LogUtil.Log("(スコア:" + score + " / 100 ) × ボーナススコア:" + bonusScore + " = " + (int)System.Math.Floor((float)(score / 100 * bonusScore)));
-		return (int)System.Math.Floor((float)(score / 100 * bonusScore));
+		LogUtil.Log("(スコア:" + score + " / 100 ) × ボーナススコア:" + bonusScore + " = " + (int)System.Math.Floor((float)(score / 100f * bonusScore)));
+		return (int)System.Math.Floor((float)(score / 100f * bonusScore));
 	}
 
 	public void DrawStart(CEvent ce) {

@@ -18,12 +18,12 @@ public class ScoreView : BaseView<ScoreView>
 
 
     /// <summary>
-    /// _beforScore holds last frame's shown value, so the animation plays whenever the puzzle
-    /// manager's score differs from it.
+    /// _beforScore holds last frame's shown value, so the animation plays whenever the shown
+    /// score differs from it.
     /// </summary>
     void Update()
     {
-        if(PuzzleSystemManager.Instance.Score != _beforScore)
+        if(_score != _beforScore)
         {
             Play();
         }

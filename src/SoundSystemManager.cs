@@ -377,8 +377,8 @@ public class SoundSystemManager : SingletonMonoBehaviourFast<SoundSystemManager>
 
     private void _PlayChain()
     {
-        // The native call takes the handle loaded in Start. The other values are passed through as
-        // they are.
-        AndroidNativeAudio.play(_vanishSoundId, 1f, -1f, 1, 0, 1f);
+        // The native call takes the handle loaded in Start and the user's effect volume. The other
+        // values are passed through as they are.
+        AndroidNativeAudio.play(_vanishSoundId, BaseModel<UserModel>.Instance.GetUserConfigDto().seVolume, -1f, 1, 0, 1f);
     }
 }

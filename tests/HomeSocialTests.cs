@@ -26,6 +26,11 @@ public class HomeSocialTests : GameTest
         Assert.Equal("2位 姫No. 500", Row(show, "RankingCenter"));
         Assert.Equal("3位 Sora 100", Row(show, "RankingBottom"));
         Assert.NotNull(Host.Find("RankingCenter/Icon").GetComponent<Image>().sprite);
+        // a longer list: the top row is the entry directly above the player
+        BaseView<RankingListView>.Instance.SetRankingListView(new GetRankingDto { orders = new[] {
+            new OrderDto { rank = 1, name = "Rin", score = 900 }, new OrderDto { rank = 2, name = "Ken", score = 700 },
+            new OrderDto { rank = 3, name = "Me", score = 500, is_self = 1 }, new OrderDto { rank = 4, name = "Sora", score = 100 } } });
+        Assert.Equal("2位 Ken 700", Row(Host.Do("show"), "RankingTop"));
 
         var output = new StringWriter(); var stdout = Console.Out;
         Console.SetOut(output);

@@ -202,6 +202,8 @@ public class MainTests : IDisposable
         Assert.Contains($"Canvas/ResultPanel/Frame/ResultScore: \"{score + bonus}\"", show);
         Assert.Contains($"Canvas/ResultPanel/Frame/BestScore: \"{score + bonus}\"", show);
         Assert.Contains($"Canvas/ResultPanel/Frame/ResultCoin: \"{coins}\"", show);
+        // the count-up has finished and does not start again
+        for (int i = 0; i < 6; i++) { Host.Do("wait 0.5"); Assert.Contains($"ResultScore: \"{score + bonus}\"", Host.Do("show")); }
 
         // Home shows the coins; a fresh run reads them from the save.
         Host.Do("click HomeButton");

@@ -52,8 +52,8 @@ public class RulesTests : GameTest
         Assert.Equal(100, Gain(psm, () => s.AdditionalBombScore(1)));
         Assert.Equal(600, Gain(psm, () => s.AdditionalBombScore(3)));
         Assert.Equal(1000, Gain(psm, () => s.AdditionalBombScore(4)));
-        // bonus: (score / 100 in whole hundreds) * bonus, floored; nothing for a score or bonus of 0 or less
-        Assert.Equal(36, s.GetBonusScore(1299, 3f));
+        // bonus: score / 100 * bonus, floored; nothing for a score or bonus of 0 or less
+        Assert.Equal(38, s.GetBonusScore(1299, 3f));
         Assert.Equal(125, s.GetBonusScore(5000, 2.5f));
         Assert.Equal(0, s.GetBonusScore(0, 2f));
         Assert.Equal(0, s.GetBonusScore(-500, 2f));
@@ -166,15 +166,15 @@ public class RulesTests : GameTest
     }
 
     [Fact]
-    public void GachaDrawPicksFirstRowWhoseRunningRateReachesTheDraw()
+    public void GachaDrawPicksFirstRowWhoseRunningRateExceedsTheDraw()
     {
         Manager<GameMasterDataManager>();
         var rows = GachaModel.Instance.GetAllMasterGachaDtoList();
         int first = rows[0].rate, total = rows.Sum(r => r.rate), beforeLast = total - rows[^1].rate, last = rows.Count - 1;
-        // the draw is Random.Range(0, total + 1): 0 .. total inclusive
-        foreach (var (draw, row) in new[] { (0, 0), (first, 0), (first + 1, 1), (beforeLast, last - 1), (beforeLast + 1, last), (total, last) })
+        // the draw is Random.Range(0, total): 0 .. total - 1, so each row wins exactly its rate's worth of draws
+        foreach (var (draw, row) in new[] { (0, 0), (first - 1, 0), (first, 1), (beforeLast - 1, last - 1), (beforeLast, last), (total - 1, last) })
         {
-            int seed = Enumerable.Range(0, 1000000).First(s => { EngineHost.Seed(s); return UnityEngine.Random.Range(0, total + 1) == draw; });
+            int seed = Enumerable.Range(0, 1000000).First(s => { EngineHost.Seed(s); return UnityEngine.Random.Range(0, total) == draw; });
             EngineHost.Seed(seed);
             Assert.Same(rows[row], GachaModel.Instance.GetGachaResult());
         }

@@ -101,6 +101,7 @@ namespace UnityEngine
         public string url { get; }
         Texture2D tex;
         public Texture2D texture => tex ?? (tex = new Texture2D(1, 1) { name = url });
+        public void Dispose() { }
     }
 
     // No particles are ever alive.
