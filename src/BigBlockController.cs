@@ -39,17 +39,17 @@ public class BigBlockController : BlockController
 		// A big block reaches further than the 1.7 a normal block gets in AwakeLogic and carries
 		// five times the base coin and score.
 		distance = 4.0f;
-		blockType = 2;
+		blockType = Common.BLOCK_TYPE_BIG;
 
-		blockBaseCoinValue = 5;
-		blockBaseScore = 5;
+		blockBaseCoinValue = Common.BLOCK_TYPE_BASE_COIN_VALUE_BIG;
+		blockBaseScore = Common.BLOCK_TYPE_BASE_SCORE_VALUE_BIG;
 		
 		//移動開始
 		stateMachine.SetState(BlockController.State.BLOCK);
 
 		// This runs after SetState(BLOCK), so it overrides the gravity that state's entry set,
 		// even though both values are 1.3.
-		GetComponent<Rigidbody2D>().gravityScale = 1.3f;	
+		GetComponent<Rigidbody2D>().gravityScale = Common.BIG_BLOCK_DEFAULT_GRAVITY_SCALE;	
 	}
 
 	////////////////////
@@ -70,10 +70,10 @@ public class BigBlockController : BlockController
 	void InitializeBlock(){
 
 		GetComponent<BoxCollider2D>().isTrigger = false;
-		GetComponent<Rigidbody2D>().gravityScale = 1.3f;
+		GetComponent<Rigidbody2D>().gravityScale = Common.BIG_BLOCK_DEFAULT_GRAVITY_SCALE;
 		// Range(0,-150) gives a leftward push of up to 150, which is much weaker than the push a
 		// normal block gets.
-		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.right*((float)UnityEngine.Random.Range(0,-150.0f)));
+		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.right*(UnityEngine.Random.Range(0,-150.0f)));
 	}
 
 	/// <summary>
@@ -160,7 +160,7 @@ public class BigBlockController : BlockController
 	}
 
 
-    public override void Death(int lblockType = 1, float delayTime = 0f, string lseString = null)
+    public override void Death(int lblockType = Common.BLOCK_TYPE_NORMAL, float delayTime = 0f, string lseString = null)
     {
 		// The sound is forced to "biguwa", so the sound a caller passes in is ignored.
 		seString = "biguwa";
@@ -171,7 +171,7 @@ public class BigBlockController : BlockController
 	{
 		// BlockController.State.BLOCKに直す
 		stateMachine.SetState (BlockController.State.BLOCK);
-		GetComponent<Rigidbody2D>().gravityScale = 1.3f;
+		GetComponent<Rigidbody2D>().gravityScale = Common.BIG_BLOCK_DEFAULT_GRAVITY_SCALE;
 	}
 
 	

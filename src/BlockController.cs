@@ -33,8 +33,8 @@ public class BlockController : BaseMonoBehaviour, IFastPoolItem
 	/// <para>ブロック</para>
 	/// </summary>
     public float distance = 1.0F;
-	public int blockType = 1;
-	protected int _explosionBlockType = 1;
+	public int blockType = Common.BLOCK_TYPE_NORMAL;
+	protected int _explosionBlockType = Common.BLOCK_TYPE_NORMAL;
 	public string seString = "vanish";
 	
 	////////////////////
@@ -104,11 +104,11 @@ public class BlockController : BaseMonoBehaviour, IFastPoolItem
 		
 		GetComponent<PolygonCollider2D>().isTrigger = true;
 
-		blockType = 1;
+		blockType = Common.BLOCK_TYPE_NORMAL;
 		
-		blockBaseCoinValue = 1;
-		blockBaseScore = 1;
-		distance = 1.7f;
+		blockBaseCoinValue = Common.BLOCK_TYPE_BASE_COIN_VALUE_NORMAL;
+		blockBaseScore = Common.BLOCK_TYPE_BASE_SCORE_VALUE_NORMAL;
+		distance = Common.BLOCK_DISTANCE;
 		//エフェクトオフ
 		_maker.SetActive(false);
 		_makerCoin.SetActive(false);
@@ -200,18 +200,18 @@ public class BlockController : BaseMonoBehaviour, IFastPoolItem
 		seString = "vanish";
 
 		//重力オンー
-		GetComponent<Rigidbody2D>().gravityScale = 1.3f;	
+		GetComponent<Rigidbody2D>().gravityScale = Common.BLOCK_DEFAULT_GRAVITY_SCALE;	
 		GetComponent<PolygonCollider2D>().isTrigger = false;
 		
 		// A strong push up and to the left lets the block arc onto the pile once gravity is on.
-		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.up*15000.0f);
-		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.right*((float)UnityEngine.Random.Range(-1000.0f,-13000.0f)));
+		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.up*Common.ADD_FORCE_BLOCK_ATTACK);
+		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.right*(UnityEngine.Random.Range(Common.ADD_FORCE_LEFT_BLOCK_ATTACK,Common.ADD_FORCE_RIGHT_BLOCK_ATTACK)));
 	}
 
 	/// <summary>
 	/// <para>ブロックが死ぬ時呼び出される</para>
 	/// </summary>
-	public virtual void Death(int lblockType = 1,float delayTime = 0f,string lseString = null)
+	public virtual void Death(int lblockType = Common.BLOCK_TYPE_NORMAL,float delayTime = 0f,string lseString = null)
     {
 
         // Every death is counted, including deaths scheduled with a delay.
@@ -249,27 +249,27 @@ public class BlockController : BaseMonoBehaviour, IFastPoolItem
 
         switch (_explosionBlockType)
         {
-            case 1:
+            case Common.BLOCK_TYPE_NORMAL:
                 Instantiate(SingletonMonoBehaviourFast<PrefabsManager>.Instance.AirExplosionPrefab, transform.position, Quaternion.identity);
                 // 0.3 seconds gives the death animation time to play before the block is removed.
                 this.Invoke("DeadDestroy", 0.3f);
                 break;
 
-			case 2:
+			case Common.BLOCK_TYPE_BIG:
                 Instantiate(SingletonMonoBehaviourFast<PrefabsManager>.Instance.BigExplosionPrefab, transform.position, Quaternion.identity);
                 this.Invoke("DeadDestroy", 0.3f);
                 break;
 
-            case 3:
+            case Common.BLOCK_TYPE_RAINBOW:
                 Instantiate(SingletonMonoBehaviourFast<PrefabsManager>.Instance.RainbowExplosionPrefab, transform.position, Quaternion.identity);
                 this.Invoke("DeadDestroy", 0.3f);
                 break;
 
-            case 5:
+            case Common.BLOCK_TYPE_BOMB:
                 Instantiate(SingletonMonoBehaviourFast<PrefabsManager>.Instance.BombExplosionPrefab, transform.position, Quaternion.identity);
                 this.Invoke("DeadDestroy", 0.3f);
                 break;
-			case 999:
+			case Common.BLOCK_TYPE_LAST:
 				Instantiate(SingletonMonoBehaviourFast<PrefabsManager>.Instance.LastExplosionPrefab, transform.position, Quaternion.identity);
 				
 				GameObject kakera = (GameObject)Instantiate(_explosionPrefab,transform.position , Quaternion.identity);
@@ -403,7 +403,7 @@ public class BlockController : BaseMonoBehaviour, IFastPoolItem
 
 		if ("Dai" == col.gameObject.tag) {
 			// Touching "Dai" kills the block with the shatter effect even if it is already fixed.
-			Death(999,0f,"uwaaaaa");
+			Death(Common.BLOCK_TYPE_LAST,0f,"uwaaaaa");
 		}
 		
 		//すでに固定されてたら何もしない

@@ -26,7 +26,7 @@ public class BombBlockController : BaseMonoBehaviour {
 		SoundSystemManager.PlaySe( "kiran", 5 );
 		// Every collider within a radius of 1 is found, but only objects tagged "Block" are
 		// destroyed.
-		Collider2D[] cols = Physics2D.OverlapCircleAll(transform.position,1f);
+		Collider2D[] cols = Physics2D.OverlapCircleAll(transform.position,Common.BLOCK_BOMB_COLLIDER_CIRCLE);
 		int countBlock = 0;
 		
 		float delayTime = 0.0f;
@@ -36,11 +36,11 @@ public class BombBlockController : BaseMonoBehaviour {
 			if ("Block" != col.gameObject.tag) {
 				continue;
 			}
-			col.gameObject.GetComponent<BlockController>().Death(5,delayTime);
+			col.gameObject.GetComponent<BlockController>().Death(Common.BLOCK_TYPE_BOMB,delayTime);
 			++countBlock;
 			// Each victim dies 0.05 seconds after the one before, so five blocks take 0, 0.05,
 			// 0.1, 0.15 and 0.2 seconds.
-			delayTime+=0.05f;
+			delayTime+=Common.DEAD_DELAY_TIME;
 		}
 
 		// Coins, score and the skill erase count all use the same count of tagged blocks hit.

@@ -7,12 +7,12 @@ public class CoinModel : BaseModel<CoinModel>
 	{
 		int chainCount = blockData.Count;
 		// Combo bonus is floor(chain × combo / 20), e.g. 5 blocks at combo 6 gives floor(1.5) = 1.
-		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (chainCount * PuzzleSystemManager.Instance.Combo / 20f);
-		LogUtil.Log ("コンボ付与 :(" + chainCount + " * " + PuzzleSystemManager.Instance.Combo +") / "+20f+" = "+(int)System.Math.Floor (chainCount * PuzzleSystemManager.Instance.Combo / 20f));
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (chainCount * PuzzleSystemManager.Instance.Combo / Common.GIVING_COIN_COMBO_BASE_VALUE);
+		LogUtil.Log ("コンボ付与 :(" + chainCount + " * " + PuzzleSystemManager.Instance.Combo +") / "+Common.GIVING_COIN_COMBO_BASE_VALUE+" = "+(int)System.Math.Floor (chainCount * PuzzleSystemManager.Instance.Combo / Common.GIVING_COIN_COMBO_BASE_VALUE));
 
 		// The per-block coin value applies only from 4 blocks up. E.g. 4 blocks worth 1 each,
 		// times baseCoin 2, gives 8 coins.
-		if(4 > chainCount){
+		if(Common.GIVING_COIN_CHAIN_COUNT > chainCount){
 			return;
 		}
 		float chainScore = 0;
@@ -21,18 +21,18 @@ public class CoinModel : BaseModel<CoinModel>
 		}
 		LogUtil.Log (" チェインスコア：" + chainScore * PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin +" = "+chainScore+" * "+PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin);
 		chainScore *= PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin;
-		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor(1 * chainScore);
-		LogUtil.Log(" 結果："+((int)System.Math.Floor(1 * chainScore))+" = "+1f+" * "+chainScore);
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor(Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT * chainScore);
+		LogUtil.Log(" 結果："+((int)System.Math.Floor(Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT * chainScore))+" = "+Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT+" * "+chainScore);
 	}
 
 	public void SetBombCoin (int bombDeadCount)
 	{
 		// 70% of the blocks, rounded down: 5 blocks gives 3.
-		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (bombDeadCount * 0.7f);
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (bombDeadCount * Common.GIVING_COIN_BOMB_COEFFICIENT);
 	}
 
 	public void SetDeadLine (int deadLineCount)
 	{
-		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (deadLineCount * 1f);
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor (deadLineCount * Common.GIVING_COIN_DEADLINE_COEFFICIENT);
 	}
 }

@@ -58,10 +58,10 @@ public class DrawLineModel : BaseModel<DrawLineModel>
 			this.DrawClear ();
 			return;
 		}
-		// 9999 on either side matches any colour. Otherwise the colours must be equal.
+		// The rainbow sprite number on either side matches any colour. Otherwise the colours must be equal.
 		if(this._activeBlockData.SpriteNumber != model.SpriteNumber){
-			if(model.SpriteNumber != 9999){
-				if(this._activeBlockData.SpriteNumber != 9999){
+			if(model.SpriteNumber != Common.RAINBOW_SPRITE_NUMBER){
+				if(this._activeBlockData.SpriteNumber != Common.RAINBOW_SPRITE_NUMBER){
 					return;
 				}
 			}
@@ -70,10 +70,10 @@ public class DrawLineModel : BaseModel<DrawLineModel>
 
 		// Reach is the larger of the two blocks' Distance values. The next block must be strictly
 		// closer than that, so only neighbours link.
-		float distance = this._activeBlockData.Distance;
+		float reach = this._activeBlockData.Distance;
 
-		if (distance <= model.Distance) {
-			distance = model.Distance;
+		if (reach <= model.Distance) {
+			reach = model.Distance;
 		}
 
 		if (null == model.Block) {
@@ -82,8 +82,8 @@ public class DrawLineModel : BaseModel<DrawLineModel>
 		}
 
 
-		float distance2 = Vector2.Distance (_activeBlockData.Block.transform.position, model.Block.transform.position);
-		if (distance <= distance2) {
+		float blockDistance = Vector2.Distance (_activeBlockData.Block.transform.position, model.Block.transform.position);
+		if (reach <= blockDistance) {
 			return;
 		}
 
@@ -136,8 +136,8 @@ public class DrawLineModel : BaseModel<DrawLineModel>
 		DragBlockDto beforeModel = null;
 		foreach(var model in PuzzleSystemManager.Instance.BlockData){
 			if(null != beforeModel
-				&& 3 != beforeModel.BlockController.blockType //3は虹色ブロック
-				&& 3 != model.BlockController.blockType
+				&& Common.BLOCK_TYPE_RAINBOW != beforeModel.BlockController.blockType //3は虹色ブロック
+				&& Common.BLOCK_TYPE_RAINBOW != model.BlockController.blockType
 				&& beforeModel.SpriteNumber != model.SpriteNumber){
 				ClearLogic();
 				return;
@@ -148,32 +148,32 @@ public class DrawLineModel : BaseModel<DrawLineModel>
 		// At least 3 blocks are needed to clear. Shorter chains just reset.
 		if(3 <= PuzzleSystemManager.Instance.BlockData.Count) {
 			
-			bool isBlockBomb = false;
+			bool isBlockBig = false;
 			bool isBlockRainbow = false;
 			foreach (var model in PuzzleSystemManager.Instance.BlockData) {
 				switch (model.BlockController.blockType) {
-				case 2:
-					isBlockBomb = true;
+				case Common.BLOCK_TYPE_BIG:
+					isBlockBig = true;
 					break;
-				case 3:
+				case Common.BLOCK_TYPE_RAINBOW:
 					isBlockRainbow = true;
 					break;
 				}
 			}
-			// Score status: 1 by default, 2 if the chain holds a bomb, 3 if it holds a rainbow.
+			// Explosion type: normal by default, big if the chain holds a big block, rainbow if it holds a rainbow.
 			// Rainbow wins when both are present.
-			int baseAddScoreStatus = 1;
-			if (isBlockBomb) {
-				baseAddScoreStatus = 2;
+			int explosionBlockType = Common.BLOCK_TYPE_NORMAL;
+			if (isBlockBig) {
+				explosionBlockType = Common.BLOCK_TYPE_BIG;
 			}
 			if (isBlockRainbow) {
-				baseAddScoreStatus = 3;
+				explosionBlockType = Common.BLOCK_TYPE_RAINBOW;
 			}
-			float allDeadCount = 0;
+			float deathDelay = 0;
 			foreach (var model in PuzzleSystemManager.Instance.BlockData) {
-				model.BlockController.Death (baseAddScoreStatus,allDeadCount);
+				model.BlockController.Death (explosionBlockType,deathDelay);
 				// Each block dies 0.05 s after the one before it: 0, 0.05, 0.10 and so on.
-				allDeadCount += 0.05f;
+				deathDelay += Common.DEAD_DELAY_TIME;
 			}
 
 			BaseSingletonEventControllerMonoBehaviour<ScoreController>.Instance.BeginCombo ();

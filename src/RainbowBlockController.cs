@@ -22,17 +22,17 @@ public class RainbowBlockController : BlockController
 
 		// 9999 lies outside the colour ids 0–7, so a rainbow block has no normal colour until a
 		// colour change sets one.
-		spriteNumber = 9999;
+		spriteNumber = Common.RAINBOW_SPRITE_NUMBER;
 
 		// Uses the first sprite from the inspector array, not from the manager's sprite list.
 		_spriteRenderer.sprite = sprites[0];
 		
 		blockNumber = SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.GetBlockUniqueNumber();
 
-		blockType = 3;
+		blockType = Common.BLOCK_TYPE_RAINBOW;
 		
-		blockBaseCoinValue = 3;
-		blockBaseScore = 3;
+		blockBaseCoinValue = Common.BLOCK_TYPE_BASE_COIN_VALUE_RAINBOW;
+		blockBaseScore = Common.BLOCK_TYPE_BASE_SCORE_VALUE_RAINBOW;
 		
 	}
 

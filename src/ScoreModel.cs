@@ -15,7 +15,7 @@ public class ScoreModel : BaseModel<ScoreModel> {
 	// 加点対象のブロック配列を追加コンボ値とともに引数で取る
 	public void AdditionalScore(List<DragBlockDto> blockData, int combo) {
 		// Fewer than three dragged blocks score nothing, so an empty or short list adds zero.
-		if (3 > blockData.Count) {
+		if (Common.GIVING_SCORE_CHAIN_COUNT > blockData.Count) {
 			return;
 		}
 
@@ -29,7 +29,7 @@ public class ScoreModel : BaseModel<ScoreModel> {
 		// 消せるブロック数3行以上の場合は () -3 × 100 × 基礎点（1以上）
 		// + (() -1)+() -2...最後は＋(+1)
 		// ```
-		totalBlockBaseScore -= 3f;
+		totalBlockBaseScore -= Common.GIVING_SCORE_CHAIN_COUNT;
 
 		float scoreTotal = 0;
 		// Loop runs from zero up to the base-score sum minus three, inclusive. Three blocks of
@@ -62,12 +62,12 @@ public class ScoreModel : BaseModel<ScoreModel> {
 		for(int i = 0; i < deathCount; i++) {
 			addBombCount = addBombCount + (i + 1);
 		}
-        PuzzleSystemManager.Instance.Score += (int)System.Math.Floor((float)(100 * addBombCount));
+        PuzzleSystemManager.Instance.Score += (int)System.Math.Floor(Common.BASE_BOMB_SCORE * addBombCount);
 	}
 
 	// 加点対象の残し数を引数で取る
 	public void AdditionalDeadLineScore(int deathCount) {
-		PuzzleSystemManager.Instance.Score += (int)System.Math.Floor((float)(100 * deathCount));
+		PuzzleSystemManager.Instance.Score += (int)System.Math.Floor(Common.DEAD_LINE_SCORE_COEFFICIENT * deathCount);
 	}
 
 	// スコアの加点配車の上昇値を考慮した加点分を算出
@@ -78,8 +78,8 @@ public class ScoreModel : BaseModel<ScoreModel> {
 		if (0.0f >= bonusScore) {
 			return 0;
 		}
-		LogUtil.Log("(スコア:" + score + " / 100 ) × ボーナススコア:" + bonusScore + " = " + (int)System.Math.Floor((float)(score / 100f * bonusScore)));
-		return (int)System.Math.Floor((float)(score / 100f * bonusScore));
+		LogUtil.Log("(スコア:" + score + " / 100 ) × ボーナススコア:" + bonusScore + " = " + (int)System.Math.Floor(score / 100f * bonusScore));
+		return (int)System.Math.Floor(score / 100f * bonusScore);
 	}
 
 	public void DrawStart(CEvent ce) {
