@@ -23,15 +23,15 @@ public class ChangeColorSkillEffectController : BaseMonoBehaviour
     // Any skillValue other than 1 to 3 sets no trigger.
     switch ((int)SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.SelectMasterCharacterDto.skillValue)
     {
-      case 1:
+      case Common.CHANGE_COLOR_SIZE_SMALL:
         LogUtil.Log("小さい演出");
         GetComponent<Animator>().SetTrigger("IsSmall");
         break;
-      case 2:
+      case Common.CHANGE_COLOR_SIZE_MIDDLE:
         LogUtil.Log("中演出");
         GetComponent<Animator>().SetTrigger("IsMiddle");
         break;
-      case 3:
+      case Common.CHANGE_COLOR_SIZE_LARGE:
         LogUtil.Log("大きい演出");
         GetComponent<Animator>().SetTrigger("IsLarge");
         break;
@@ -52,15 +52,15 @@ public class ChangeColorSkillEffectController : BaseMonoBehaviour
   {
     switch ((int)SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.SelectMasterCharacterDto.skillValue)
     {
-      case 1:
+      case Common.CHANGE_COLOR_SIZE_SMALL:
         LogUtil.Log("小さいコリジョン");
         smallCollider.SetActive(true);
         break;
-      case 2:
+      case Common.CHANGE_COLOR_SIZE_MIDDLE:
         LogUtil.Log("中コリジョン");
         middleCollider.SetActive(true);
         break;
-      case 3:
+      case Common.CHANGE_COLOR_SIZE_LARGE:
         LogUtil.Log("大きいコリジョン");
         largeCollider.SetActive(true);
         break;

@@ -133,7 +133,7 @@ public class ContinueController : BaseSingletonEventControllerMonoBehaviour<Cont
 						
 						//動画再生回数デイリー送信（広告動画が終了して報酬を渡したとき）
 						SingletonMonoBehaviourFast<LobiManager>.Instance.SendRanking(
-							"movieplaycount",
+							Common.LOBI_TOTAL_MOVIE_PLAY_COUNT_ID,
 							BaseModel<UserModel>.Instance.SetUserConfigDtoByTotalMoviePlayCount()
 						);
 

@@ -83,7 +83,7 @@ public class DeleteLineSkillEffect2Controller : BaseMonoBehaviour
         continue;
       }
 
-      col.gameObject.GetComponent<BlockController>().Death(1, sleepTime, "ade");
+      col.gameObject.GetComponent<BlockController>().Death(Common.BLOCK_TYPE_NORMAL, sleepTime, "ade");
       deadCount += 1;
       // Each death waits 0.08 seconds longer than the last; the fifth block waits 0.32 seconds.
       sleepTime += 0.08f;

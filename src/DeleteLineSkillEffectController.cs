@@ -81,7 +81,7 @@ public class DeleteLineSkillEffectController : BaseMonoBehaviour
       }
 
       // Delay grows by 0.08 seconds per block, so deaths ripple instead of happening together.
-      col.gameObject.GetComponent<BlockController>().Death(1, sleepTime, "ade");
+      col.gameObject.GetComponent<BlockController>().Death(Common.BLOCK_TYPE_NORMAL, sleepTime, "ade");
       deadCount += 1;
       sleepTime += 0.08f;
     }

@@ -78,8 +78,8 @@ public class DrawLineView : BaseView<DrawLineView> {
             return;
         }
 
-        var i = 0;
-        bool viewerFlag = false;
+        var chainCount = 0;
+        bool coinMarkerFlag = false;
 
         foreach(var blockData in SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.BlockData) {
 
@@ -101,27 +101,27 @@ public class DrawLineView : BaseView<DrawLineView> {
 
             // startPoint and endPoint mark opposite corners on screen. They must differ in both x
             // and y, or the division below divides by zero.
-            float sa1 = edPos.x - stPos.x;
-            float sa2 = stPos.y - edPos.y;
+            float areaWidth = edPos.x - stPos.x;
+            float areaHeight = stPos.y - edPos.y;
 
-            float sb1 = pos.x - stPos.x;
-            float sb2 = pos.y - edPos.y;
+            float offsetX = pos.x - stPos.x;
+            float offsetY = pos.y - edPos.y;
 
             // Example: start x 100, end x 420, block x 260 gives 640 * 160 / 320 = 320.
-            pos.x = 640f * sb1 / sa1;
-            pos.y = 1136f * sb2 / sa2;
+            pos.x = 640f * offsetX / areaWidth;
+            pos.y = 1136f * offsetY / areaHeight;
 
             pos.z = 0;
 
             // pointKey must be a valid index into points2, which only AdditionalLine fills.
             line.points2[blockData.pointKey] = pos;
-            i++;
+            chainCount++;
 
-            if(4 <= i) {
-                viewerFlag = true;
+            if(Common.GIVING_COIN_CHAIN_COUNT <= chainCount) {
+                coinMarkerFlag = true;
             }
 
-            blockData.BlockController.OnMaker(viewerFlag);
+            blockData.BlockController.OnMaker(coinMarkerFlag);
         }
 
         line.Draw();

@@ -61,14 +61,14 @@ public class GachaController : BaseSingletonEventControllerMonoBehaviour<GachaCo
     var userCharacterDto = BaseModel<UserModel>.Instance.GetUserCharacterDtoByCharacterId(masterGachaDto.characterId);
     // Status 2 means the character is already owned and 1 means new. The result screen shows the
     // new tag only for 1.
-    var status = 2;
+    var status = Common.GACHA_GIVING_ITEM_STATUS_DUPRICATE;
     if (userCharacterDto == null) {
       // 未取得
       BaseModel<UserModel>.Instance.InserUserCharacterDto(masterGachaDto.characterId);
-      status = 1;
+      status = Common.GACHA_GIVING_ITEM_STATUS_NEW;
     }
     // Charges 10000 coins whether the character is new or already owned.
-    BaseModel<UserModel>.Instance.UpdateGameMoney(-10000);
+    BaseModel<UserModel>.Instance.UpdateGameMoney(-Common.GACHA_PLAY_GAMEMONEY);
 
     var gachaPlayEventDto = new GachaPlayEventDto();
     gachaPlayEventDto.characterId = masterGachaDto.characterId;
@@ -88,7 +88,7 @@ public class GachaController : BaseSingletonEventControllerMonoBehaviour<GachaCo
   }
 
   public void OnIdle() {
-    SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Gacha", 2);
+    SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Gacha", FadeController.TYPE_BLACK);
     if (stateMachine.GetStateKey() != State.RESULT) {
       return;
     }
@@ -99,7 +99,7 @@ public class GachaController : BaseSingletonEventControllerMonoBehaviour<GachaCo
 
   public void OnHome() {
     // Leaves for Home whatever state the draw is in.
-    SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Home", 1);
+    SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Home", FadeController.TYPE_EMT);
   }
 
   public void OnButtonSound() {

@@ -14,9 +14,9 @@ public class GachaModel : BaseModel<GachaModel>
 	public bool IsGachaPlay ()
 	{
 		UserDto userDto = UserModel.Instance.GetUserDto ();
-		LogUtil.Log(10000 +" <= "+ userDto.gameMoney);
+		LogUtil.Log(Common.GACHA_PLAY_GAMEMONEY +" <= "+ userDto.gameMoney);
 		// One draw costs 10000 coins. Exactly 10000 is enough.
-		if (10000 <= userDto.gameMoney) {
+		if (Common.GACHA_PLAY_GAMEMONEY <= userDto.gameMoney) {
 			return true;
 		}else{
 			LogUtil.Log("コインが足りていません。");

@@ -92,7 +92,7 @@ public class GachaResultAnimationController : BaseSingletonEventControllerMonoBe
     _SetRare(masterCharacterDto.rarityId);
 
     _newMessageImageObject.SetActive(false);
-    if (gachaPlayEventDto.status == 1) {
+    if (gachaPlayEventDto.status == Common.GACHA_GIVING_ITEM_STATUS_NEW) {
       _newMessageImageObject.SetActive(true);
     }
 

@@ -45,16 +45,16 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
             {
                 // The exists check uses the bare key and the load uses the same key with
                 // ?encrypt=true. Both must name the same entry.
-                if (!ES2.Exists("userSave"))
+                if (!ES2.Exists(Common.USER_DTO_PATH))
                 {
                     _userDto = new UserDto();
                     // A new player starts with 10000 coins, but nothing is written until
                     // SaveUserDto is called.
-                    _userDto.gameMoney = 10000;
+                    _userDto.gameMoney = InitializeConst.gameMoney;
                 }
                 else
                 {
-                    string saveData = ES2.Load<string>("userSave?encrypt=true");
+                    string saveData = ES2.Load<string>(Common.USER_DTO_PATH + "?encrypt=true");
                     _userDto = JsonUtil.GetDeserialize<UserDto>(saveData);
                 }
             }
@@ -73,7 +73,7 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
 		// Serializes _userDto directly. If the getter has never run, this is null.
 		string saveData = JsonUtil.GetSerialize<UserDto>(_userDto);
         LogUtil.Log(saveData);
-        ES2.Save<string>(saveData, "userSave?encrypt=true");
+        ES2.Save<string>(saveData, Common.USER_DTO_PATH + "?encrypt=true");
     }
 
     /// <summary>
@@ -87,13 +87,13 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
             {
                 // With no save, the field initializers supply the defaults: both volumes at 1.0
                 // and zero counters.
-                if (!ES2.Exists("userConfigSave"))
+                if (!ES2.Exists(Common.USER_CONFIG_DTO_PATH))
                 {
                     _userConfigDto = new UserConfigDto();
                 }
                 else
                 {
-                    string saveData = ES2.Load<string>("userConfigSave?encrypt=true");
+                    string saveData = ES2.Load<string>(Common.USER_CONFIG_DTO_PATH + "?encrypt=true");
                     _userConfigDto = JsonUtil.GetDeserialize<UserConfigDto>(saveData);
                 }
             }
@@ -111,7 +111,7 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
     public void SaveUserConfigDto()
     {
         string saveData = JsonUtil.GetSerialize<UserConfigDto>(_userConfigDto);
-        ES2.Save<string>(saveData, "userConfigSave?encrypt=true");
+        ES2.Save<string>(saveData, Common.USER_CONFIG_DTO_PATH + "?encrypt=true");
     }
 
 
@@ -124,19 +124,19 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
         {
             if (_userCharacterDtoList == null)
             {
-                if (!ES2.Exists("userCharacterPath"))
+                if (!ES2.Exists(Common.USER_CHARACTER_PATH))
                 {
                     // A new save owns character 1, which matches UserDto.selectCharacterId's
                     // default. This list is not written until SaveUserCharacterDtoList is called.
                     _userCharacterDtoList = new List<UserCharacterDto>();
 
-                    UserCharacterDto saveData = new UserCharacterDto();
-                    saveData.characterId = 1;
-                    _userCharacterDtoList.Add(saveData);
+                    UserCharacterDto userCharacterDto = new UserCharacterDto();
+                    userCharacterDto.characterId = InitializeConst.characterId;
+                    _userCharacterDtoList.Add(userCharacterDto);
                 }
                 else
                 {
-                    string saveData = ES2.Load<string>("userCharacterPath?encrypt=true");
+                    string saveData = ES2.Load<string>(Common.USER_CHARACTER_PATH + "?encrypt=true");
                     _saveUserCharacter = JsonUtil.GetDeserialize<SaveUserCharacter>(saveData);
                     // Keeps the loaded wrapper so saving reuses the same object.
                     _userCharacterDtoList = _saveUserCharacter.userCharacterDtoList;
@@ -159,7 +159,7 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
         // is the one saved.
         _saveUserCharacter.userCharacterDtoList = _userCharacterDtoList;
         string saveData = JsonUtil.GetSerialize<SaveUserCharacter>(_saveUserCharacter);
-        ES2.Save<string>(saveData, "userCharacterPath?encrypt=true");
+        ES2.Save<string>(saveData, Common.USER_CHARACTER_PATH + "?encrypt=true");
     }
 
     /// <summary>
@@ -171,7 +171,7 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
         {
             if (_userMissionDtoList == null)
             {
-                if (!ES2.Exists("userMissionPath"))
+                if (!ES2.Exists(Common.USER_MISSION_PATH))
                 {
                     // No missions are recorded for a new player. An absent entry means no status
                     // is stored for that mission.
@@ -179,7 +179,7 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
                 }
                 else
                 {
-                    string saveData = ES2.Load<string>("userMissionPath?encrypt=true");
+                    string saveData = ES2.Load<string>(Common.USER_MISSION_PATH + "?encrypt=true");
                     _saveUserMission = JsonUtil.GetDeserialize<SaveUserMission>(saveData);
                     _userMissionDtoList = _saveUserMission.userMissionDtoList;
                 }
@@ -201,6 +201,6 @@ public class GameUserDataManager : SingletonMonoBehaviourFast<GameUserDataManage
         _saveUserMission.userMissionDtoList = _userMissionDtoList;
 
         string saveData = JsonUtil.GetSerialize<SaveUserMission>(_saveUserMission);
-        ES2.Save<string>(saveData, "userMissionPath?encrypt=true");
+        ES2.Save<string>(saveData, Common.USER_MISSION_PATH + "?encrypt=true");
     }
 }

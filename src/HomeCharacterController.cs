@@ -76,7 +76,7 @@ public class HomeCharacterController : MonoBehaviour {
 		}
 		
 		// The explosion count is incremented and saved before being sent as the ranking value.
-		LobiManager.Instance.SendRanking("homecharacterexpcnt", BaseModel<UserModel>.Instance.SetUserConfigDtoByTotalHomeCharacterExplosion());
+		LobiManager.Instance.SendRanking(Common.LOBI_HOME_CHARACTER_EXPLOSION_COUNT_ID, BaseModel<UserModel>.Instance.SetUserConfigDtoByTotalHomeCharacterExplosion());
 
 		Destroy(this.gameObject);
 	}

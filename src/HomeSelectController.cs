@@ -62,7 +62,7 @@ public class HomeSelectController : BaseSingletonEventControllerMonoBehaviour<Ho
 		LogUtil.Log("characterId :" + SingletonMonoBehaviourFast<GameSystemManager>.Instance.SelectCharacterId, LogUtil.COLORTYPE.MIDORI);
 
 		// ゲーム画面へシーン移動
-		SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Main", 1);
+		SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Main", FadeController.TYPE_EMT);
 	}
 
 	/// <summary>
@@ -70,7 +70,7 @@ public class HomeSelectController : BaseSingletonEventControllerMonoBehaviour<Ho
 	/// </summary>
 	public void OnChangeMissionStart()
 	{
-		SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Mission", 1);
+		SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Mission", FadeController.TYPE_EMT);
 	}
 
     /// <summary>
@@ -78,7 +78,7 @@ public class HomeSelectController : BaseSingletonEventControllerMonoBehaviour<Ho
     /// </summary>
     public void OnChangeGachaStart()
     {
-        SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Gacha", 1);
+        SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Gacha", FadeController.TYPE_EMT);
     }
 
 	/// <summary>

@@ -104,7 +104,7 @@ public class HomeSystemManager : SingletonMonoBehaviourFast<HomeSystemManager> {
         BaseView<GameMoneyView>.Instance.SetGameMoney(BaseModel<UserModel>.Instance.GetUserDto().gameMoney);
 
         // Lobiランキング取得
-        LobiManager.Instance.GetRanking(name, "GetRankingCallback", "bestscore");
+        LobiManager.Instance.GetRanking(name, "GetRankingCallback", Common.LOBI_BESTS_CORE_ID);
     }
 
     private void Update()
@@ -202,7 +202,7 @@ public class HomeSystemManager : SingletonMonoBehaviourFast<HomeSystemManager> {
     {
         // This makes the same request as Start, to refresh the list when the screen is entered
         // again.
-        LobiManager.Instance.GetRanking(name, "GetRankingCallback", "bestscore");
+        LobiManager.Instance.GetRanking(name, "GetRankingCallback", Common.LOBI_BESTS_CORE_ID);
     }
     
     /// <summary>

@@ -34,7 +34,7 @@ public class MasterMissionDao : BaseDao
       if (userMissionDto == null)
       {
         // A mission the user has no record for is set to 1, which the code treats as locked.
-        masterMissionDto.status = 1;
+        masterMissionDto.status = Common.MISSION_STATUS_NOT_ACHIEVED;
         continue;
       }
 
@@ -51,8 +51,8 @@ public class MasterMissionDao : BaseDao
       // Per group, the lowest orderNumber still at status 1 or 2.
       MasterMissionDto targetMissionDto = groupByMissionGroupId
       .Where(masterMissionDto =>
-        masterMissionDto.status == 2
-        || masterMissionDto.status == 1
+        masterMissionDto.status == Common.MISSION_STATUS_ACHIEVEMENT
+        || masterMissionDto.status == Common.MISSION_STATUS_NOT_ACHIEVED
       )
       .OrderBy(masterMissionDto => masterMissionDto.orderNumber)
       .FirstOrDefault();
@@ -78,7 +78,7 @@ public class MasterMissionDao : BaseDao
 
       UserMissionDto userMissionDto = BaseModel<UserModel>.Instance.GetUserMissionDtoByMissionId(targetMissionDto.id);
 
-      if (null == userMissionDto || 3 != userMissionDto.status)
+      if (null == userMissionDto || Common.MISSION_STATUS_ALREADY_RECEIVED != userMissionDto.status)
       {
         continue;
       }

@@ -65,7 +65,7 @@ public class MissionListController : BaseSingletonEventControllerMonoBehaviour<M
 		// ミッションのノードをクローンして最上位に設置する
 		foreach (MasterMissionDto masterMissionDto in masterMissionDtoList)
 		{
-			GameObject missionNode = (GameObject)Instantiate(SingletonMonoBehaviourFast<GameResourceManager>.Instance.GetResourcePrefab("Prefabs/Mission/Node"), this.transform.position, Quaternion.identity);
+			GameObject missionNode = (GameObject)Instantiate(SingletonMonoBehaviourFast<GameResourceManager>.Instance.GetResourcePrefab(Common.MISSION_NODE_PREFAB_PATH), this.transform.position, Quaternion.identity);
 			missionNode.GetComponent<MissionNodeController>().Initialize(masterMissionDto);
 			// Passing false keeps the prefab's local layout instead of its world position under
 			// the list.
@@ -102,12 +102,12 @@ public class MissionListController : BaseSingletonEventControllerMonoBehaviour<M
 		// ミッション賞品取得処理
 		switch (BaseModel<UserModel>.Instance.SetMissionReceived(masterMissionDto))
 		{
-		case 1:
+		case Common.RECEIVED_RESULT_TYPE_SUCCESS:
 			// キャラクター
 			string middleSizeFilePath = null;
 			// Only character rewards (type 1) have an image; other rewards show the popup with a
 			// null path.
-			if (masterMissionDto.givingItemTypeId == 1)
+			if (masterMissionDto.givingItemTypeId == Common.MISSION_GIVING_ITEM_TYPE_CHARACTER)
 			{
 				middleSizeFilePath = BaseModel<CharacterModel>.Instance.GetMasterCharacterDtoById(masterMissionDto.givingItemId).middleSizeFilePath;
 			}
@@ -120,11 +120,11 @@ public class MissionListController : BaseSingletonEventControllerMonoBehaviour<M
 			break;
 
 		// A duplicate claim returns before the save and the clear sound.
-		case 2:
+		case Common.RECEIVED_RESULT_TYPE_DUPRICATE:
 			LogUtil.Log("mission dupri", LogUtil.COLORTYPE.MIDORI);
 			return;
 
-		case 3:
+		case Common.RECEIVED_RESULT_TYPE_FAILED:
 			LogUtil.Log("mission failed2", LogUtil.COLORTYPE.MIDORI);
 			return;
 		}

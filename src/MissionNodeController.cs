@@ -74,18 +74,18 @@ public class MissionNodeController : BaseMonoBehaviour
 		SetMissionValue();
 
 		// 特典詳細の設定
-		if (_masterMissionDto.givingItemTypeId == 1)
+		if (_masterMissionDto.givingItemTypeId == Common.MISSION_GIVING_ITEM_TYPE_CHARACTER)
 		{
 			// キャラクター
-			MasterCharacterDto cdto = BaseModel<CharacterModel>.Instance.GetMasterCharacterDtoById(_masterMissionDto.givingItemId);
+			MasterCharacterDto masterCharacterDto = BaseModel<CharacterModel>.Instance.GetMasterCharacterDtoById(_masterMissionDto.givingItemId);
 			// A character reward shows that character's name; any other reward type is shown as
 			// coins.
-			_givingItem.GetComponent<Text>().text = cdto.characterName;
+			_givingItem.GetComponent<Text>().text = masterCharacterDto.characterName;
 		}
 		else
 		{
 			// キャラクター以外
-			_givingItem.GetComponent<Text>().text = "コイン";
+			_givingItem.GetComponent<Text>().text = Common.MISSION_GIVING_ITEM_GAME_MONEY_STRING;
 		}
 
 		// 特典
@@ -103,7 +103,7 @@ public class MissionNodeController : BaseMonoBehaviour
 		switch (_masterMissionDto.status)
 		{
 		// Status 1 means not yet met: the reward and its label are shown, with no button.
-		case 1:
+		case Common.MISSION_STATUS_NOT_ACHIEVED:
 			// 未達成
 
 			// 特典の表示
@@ -113,13 +113,13 @@ public class MissionNodeController : BaseMonoBehaviour
             break;
 
 		// Status 2 means the condition is met and the claim button is shown.
-		case 2:
+		case Common.MISSION_STATUS_ACHIEVEMENT:
 			// 受け取りボタンの表示
 			_givingButton.SetActive(true);
 			break;
 
 		// Status 3 means the reward has been received and the finished marker is shown.
-		case 3:
+		case Common.MISSION_STATUS_ALREADY_RECEIVED:
 			//終了した
 			_givingFinishButton.SetActive(true);
 			break;
@@ -147,142 +147,142 @@ public class MissionNodeController : BaseMonoBehaviour
 		// ミッショングループIDによって分岐
 		switch (_masterMissionDto.missionGroupId)
 		{
-		case 1:
+		case Common.MISSION_GROUP_ID_TOTAL_PLAY_COUNT:
 			// ゲーム回数
 			_activeValue.text = userDto.totalPlay.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue.ToString();
 			if (userDto.totalPlay >= _masterMissionDto.conditionValue)
 			{
 				// 条件達成
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
 
-		case 2:
+		case Common.MISSION_GROUP_ID_PLAY_SCORE:
 			// ハイスコア
 			_activeValue.text = userDto.bestScore.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue.ToString();
 			if (userDto.bestScore >= _masterMissionDto.conditionValue)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 3:
+		case Common.MISSION_GROUP_ID_TOTAL_SCORE:
 			// 累計スコア
 			_activeValue.text = userDto.totalScore.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue.ToString();
 			if (userDto.totalScore >= _masterMissionDto.conditionValue)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 4:
+		case Common.MISSION_GROUP_ID_PLAY_GAME_MONEY:
 			// ハイゲームマネー
 			_activeValue.text = userDto.bestGameMoney.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue.ToString();
 			if (userDto.bestGameMoney >= _masterMissionDto.conditionValue)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 5:
+		case Common.MISSION_GROUP_ID_TOTAL_GAME_MONEY:
 			// 累計ゲームマネー
 			_activeValue.text = userDto.totalGameMoney.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue.ToString();
 			if (userDto.totalGameMoney >= _masterMissionDto.conditionValue)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 6:
+		case Common.MISSION_GROUP_ID_MAX_COMBO_COUNT:
 			// ハイ連鎖数
 			_activeValue.text = userDto.bestMaxCombo.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue.ToString();
 			if (userDto.bestMaxCombo >= _masterMissionDto.conditionValue)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 7:
+		case Common.MISSION_GROUP_ID_PLAY_BLOCK_DELETE_COUNT:
 			// ハイ消しブロック数
 			_activeValue.text = userDto.bestEraserBlock.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue.ToString();
 			if (userDto.bestEraserBlock >= _masterMissionDto.conditionValue)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 8:
+		case Common.MISSION_GROUP_ID_TOTAL_BLOCK_DELETE_COUNT:
 			// 累計消しブロック数
 			_activeValue.text = userDto.totalEraserBlock.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue.ToString();
 			if (userDto.totalEraserBlock >= _masterMissionDto.conditionValue)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 9:
+		case Common.MISSION_GROUP_ID_TOTAL_BOMB_SKILL_USE_COUNT:
 			// スキル：ボム使用回数
 			_activeValue.text = userDto.totalBombSkillCount.ToString();
 			// Groups 9 to 15 (skill counts) compare against conditionValue2, not conditionValue.
 			_maxValue.text = _masterMissionDto.conditionValue2.ToString();
 			if (userDto.totalBombSkillCount >= _masterMissionDto.conditionValue2)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 10:
+		case Common.MISSION_GROUP_ID_TOTAL_BOMB_SKILL_BLOCK_DELETE_COUNT:
 			// スキル：ボム累計消しブロック数
 			_activeValue.text = userDto.totalBombSkillEraserBlockCount.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue2.ToString();
 			if (userDto.totalBombSkillEraserBlockCount >= _masterMissionDto.conditionValue2)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 11:
+		case Common.MISSION_GROUP_ID_TOTAL_COLOR_CHANGE_SKILL_USE_COUNT:
 			// スキル：しずく使用回数
 			_activeValue.text = userDto.totalColorChangeSkillCount.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue2.ToString();
 			if (userDto.totalColorChangeSkillCount >= _masterMissionDto.conditionValue2)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 12:
+		case Common.MISSION_GROUP_ID_TOTAL_BIG_BLOCK_SKILL_USE_COUNT:
 			// スキル：かたまり使用回数
 			_activeValue.text = userDto.totalBigBlockSkillCount.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue2.ToString();
 			if (userDto.totalBigBlockSkillCount >= _masterMissionDto.conditionValue2)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 13:
+		case Common.MISSION_GROUP_ID_TOTAL_DELETE_LINE_SKILL_USE_COUNT:
 			// スキル：点撃ち使用回数
 			_activeValue.text = userDto.totalDeleteLineSkillCount.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue2.ToString();
 			if (userDto.totalDeleteLineSkillCount >= _masterMissionDto.conditionValue2)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 14:
+		case Common.MISSION_GROUP_ID_TOTAL_DELETE_LINE_SKILL_BLOCK_DELETE_COUNT:
 			// スキル：点撃ち累計消しブロック数
 			_activeValue.text = userDto.totalDeleteLineSkillEraserBlockCount.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue2.ToString();
 			if (userDto.totalDeleteLineSkillEraserBlockCount >= _masterMissionDto.conditionValue2)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
-		case 15:
+		case Common.MISSION_GROUP_ID_TOTAL_RAINBOW_SKILL_USE_COUNT:
 			// スキル：レインボー使用回数
 			_activeValue.text = userDto.totalRainbowBlockSkillCount.ToString();
 			_maxValue.text = _masterMissionDto.conditionValue2.ToString();
 			if (userDto.totalRainbowBlockSkillCount >= _masterMissionDto.conditionValue2)
 			{
-				_masterMissionDto.status = 2;
+				_masterMissionDto.status = Common.MISSION_STATUS_ACHIEVEMENT;
 			}
 			break;
 		}
@@ -293,9 +293,9 @@ public class MissionNodeController : BaseMonoBehaviour
 		// its count is met again.
 		if (userMissionDto != null)
 		{
-			if (userMissionDto.status == 3)
+			if (userMissionDto.status == Common.MISSION_STATUS_ALREADY_RECEIVED)
 			{
-				_masterMissionDto.status = 3;
+				_masterMissionDto.status = Common.MISSION_STATUS_ALREADY_RECEIVED;
 			}
 		}
 	}

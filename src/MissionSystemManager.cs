@@ -52,6 +52,6 @@ public class MissionSystemManager : SingletonMonoBehaviourFast<MissionSystemMana
     public void OnBackHome()
     {
         // フェードアウト後のロードレベルの値を代入
-        FadeController.Instance.LoadLevel("Home", 1);
+        FadeController.Instance.LoadLevel("Home", FadeController.TYPE_EMT);
     }
 }

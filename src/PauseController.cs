@@ -88,7 +88,7 @@ public class PauseController : BaseSingletonEventControllerMonoBehaviour<PauseCo
 
         // Restore time before loading; timeScale 0 would otherwise persist into the next scene.
         Time.timeScale = 1.0f;
-        SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Main", 1);
+        SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Main", FadeController.TYPE_EMT);
     }
 
     public void Home()
@@ -99,6 +99,6 @@ public class PauseController : BaseSingletonEventControllerMonoBehaviour<PauseCo
         }
 
         Time.timeScale = 1.0f;
-        SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Home", 1);
+        SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Home", FadeController.TYPE_EMT);
     }
 }

@@ -317,9 +317,9 @@ public class PuzzleSystemManager : SingletonMonoBehaviourFast<PuzzleSystemManage
 	public	void OnChangeUpdateContinue()
 	{
 		LogUtil.Log ("残りのコンティニュー回数は？:"+PuzzleSystemManager.Instance.ContinueCount);
-		LogUtil.Log ("定数:"+1);
+		LogUtil.Log ("定数:"+Common.CONTINUE_POSSIBLE_COUNT);
 		// Only one continue is offered: a count of 1 or more goes straight to game over.
-		if (1 <= PuzzleSystemManager.Instance.ContinueCount) {
+		if (Common.CONTINUE_POSSIBLE_COUNT <= PuzzleSystemManager.Instance.ContinueCount) {
 			this.OnChangeUpdateGameOver ();
 			return;
 		}
@@ -360,12 +360,12 @@ public class PuzzleSystemManager : SingletonMonoBehaviourFast<PuzzleSystemManage
 
 	public void OnRetry()
 	{
-		FadeController.Instance.LoadLevel("Main",1);
+		FadeController.Instance.LoadLevel("Main",FadeController.TYPE_EMT);
 	}
 
 	public void OnHome()
 	{
-		FadeController.Instance.LoadLevel("Home",1);
+		FadeController.Instance.LoadLevel("Home",FadeController.TYPE_EMT);
 	}
 
 	public void OnUnityAds()
@@ -381,7 +381,7 @@ public class PuzzleSystemManager : SingletonMonoBehaviourFast<PuzzleSystemManage
 				// without a reward.
 				case ShowResult.Finished: 
 					SingletonMonoBehaviourFast<LobiManager>.Instance.
-						SendRanking("movieplaycount"
+						SendRanking(Common.LOBI_TOTAL_MOVIE_PLAY_COUNT_ID
 							,UserModel.Instance.SetUserConfigDtoByTotalMoviePlayCount());
 
 					this.OnUnityAdsCompleteDialog ();
@@ -396,7 +396,7 @@ public class PuzzleSystemManager : SingletonMonoBehaviourFast<PuzzleSystemManage
 	{
 		ResultController.Instance.OnUnityAdsDisable ();
 		// Fixed reward of 800 coins per completed video.
-		UserModel.Instance.UpdateGameMoney (800);
+		UserModel.Instance.UpdateGameMoney (Common.UNITY_ADS_GIVING_GAME_MONEY);
 		_untiyAdsDialog.OnOpen ();
 	}
 

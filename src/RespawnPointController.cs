@@ -56,7 +56,7 @@ public class RespawnPointController : SingletonMonoBehaviourFast<RespawnPointCon
         // 10-second interval SetContinue sets.
         if(_isContinueFlag)
         {
-            RespawnLimitPanelView.Instance.SetTime(10.0f - _interVal);
+            RespawnLimitPanelView.Instance.SetTime(Common.CONTINUE_RESPAWN_INTERVAL_TIME - _interVal);
         }
 
 		if (_interVal >= _maxVal)
@@ -69,8 +69,7 @@ public class RespawnPointController : SingletonMonoBehaviourFast<RespawnPointCon
 			// spawn.
 			if (_beforeTotalBlockNumber != SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.TotalBlockClearNumber)
 			{
-				float intervalRespawnScond = BlockModel.Instance.GetIntervalRespawnScond(SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.TotalBlockClearNumber);
-				_maxVal = intervalRespawnScond;
+				_maxVal = BlockModel.Instance.GetIntervalRespawnScond(SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.TotalBlockClearNumber);
 			}
 
 			_beforeTotalBlockNumber = SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.TotalBlockClearNumber;
@@ -103,7 +102,7 @@ public class RespawnPointController : SingletonMonoBehaviourFast<RespawnPointCon
     {
         // Holds the next spawn off for 10 seconds; the normal interval is only restored after a
         // later change in cleared blocks.
-        _maxVal = 10.0f;
+        _maxVal = Common.CONTINUE_RESPAWN_INTERVAL_TIME;
         _interVal = 0.0f;
         _isContinueFlag = true;
     }

@@ -70,9 +70,9 @@ public class ResultController : SingletonMonoBehaviourFast<ResultController>
 		_resultPanel.GetComponent<Animator>().SetTrigger("IsPlay");
 		
 		// ボーナススコアを取得
-		int bonusBestScore = ScoreModel.Instance.GetBonusScore(SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.Score, 
+		int bonusScore = ScoreModel.Instance.GetBonusScore(SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.Score, 
             SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.SelectMasterCharacterDto.bonusScore);
-		ResultView.Instance.SetBonusScore(bonusBestScore);
+		ResultView.Instance.SetBonusScore(bonusScore);
 		
 		ResultView.Instance.SetBestScoreValue(UserModel.Instance.GetBestScoreValue());
 		ResultView.Instance.SetGivingCoin(SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.GivingCoinValue);
@@ -81,7 +81,7 @@ public class ResultController : SingletonMonoBehaviourFast<ResultController>
 		//unity内の値をユーザーデータに入れる
 		if (UserModel.Instance.SetResultUserData(
 			SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.GivingCoinValue, 
-			SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.Score + bonusBestScore, 
+			SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.Score + bonusScore, 
 			SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.TotalBlockClearNumber, 
 			SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.MaxCombo, 
 			SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.SelectMasterCharacterDto,
@@ -91,8 +91,8 @@ public class ResultController : SingletonMonoBehaviourFast<ResultController>
         {
             //ベストスコア送信
             SingletonMonoBehaviourFast<LobiManager>.Instance.SendRanking(
-				"bestscore", 
-				SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.Score + bonusBestScore
+				Common.LOBI_BESTS_CORE_ID, 
+				SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.Score + bonusScore
 			);
 
             //新記録のフラグをセットします。
@@ -107,7 +107,7 @@ public class ResultController : SingletonMonoBehaviourFast<ResultController>
 
         // The ad offer shows only when totalPlay is a multiple of 4, e.g. plays 4, 8 and 12, and
         // an ad is ready.
-        if (BaseModel<UserModel>.Instance.GetUserDto().totalPlay % 4 == 0)
+        if (BaseModel<UserModel>.Instance.GetUserDto().totalPlay % Common.UNITY_ADS_DISPLAY_PLAY_COUNT == 0)
         {
             //動画広告の場所
             if (Advertisement.IsReady())

@@ -61,24 +61,24 @@ public class SelectCharacterController : BaseSingletonEventControllerMonoBehavio
         // sound, yet OnStateSkillEffectInitialized still plays it.
         switch( SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.SelectMasterCharacterSkillDto.id)
 		{
-			case 1:
+			case Common.SKILL_ID_BOMB:
 				SoundSystemManager.LoadSe("skill", "Se/SeBomb");
 			break;
 
-			case 2:
+			case Common.SKILL_ID_COLOR_CHANGE:
 				SoundSystemManager.LoadSe("skill", "Se/SeVanishColor");
 			break;
 			
-			case 3:
+			case Common.SKILL_ID_DELETE_LINE:
 				SoundSystemManager.LoadSe("skillmu", "Talnobex/monster_before");
 				SoundSystemManager.LoadSe("skill", "Se/SeVanishColor");
 			break;
 			
-			case 4:
+			case Common.SKILL_ID_BIG_BLOCK:
 				SoundSystemManager.LoadSe("skill", "Se/SeBig");
 			break;
 			
-			case 5:
+			case Common.SKILL_ID_RAINBOW_BLOCK:
 				SoundSystemManager.LoadSe("skillmu", "Talnobex/tokutohime");
 				SoundSystemManager.LoadSe("skill", "Se/SeRainbow");
 			break;
@@ -130,7 +130,7 @@ public class SelectCharacterController : BaseSingletonEventControllerMonoBehavio
         skillButton.SetActive( false );
     	SoundSystemManager.PlaySe( "skillmu" , 5);
 		
-        MasterCharacterSkillDto SelectSkillData = SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.SelectMasterCharacterSkillDto;
+        MasterCharacterSkillDto selectSkillDto = SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.SelectMasterCharacterSkillDto;
 		
 		// The combo interval is reset before the skill effect spawns, so blocks the skill clears
 		// are counted from a fresh window.
@@ -138,25 +138,25 @@ public class SelectCharacterController : BaseSingletonEventControllerMonoBehavio
 		
 		SingletonMonoBehaviourFast<PuzzleSystemManager>.Instance.SkillBootCount++	;
 
-		switch( SelectSkillData.id)
+		switch( selectSkillDto.id)
 		{
-			case 1:
+			case Common.SKILL_ID_BOMB:
                 BeginBombSkillEffect();
 			break;
 
-			case 2:
+			case Common.SKILL_ID_COLOR_CHANGE:
                 BeginColorChangeSkillEffect();
 			break;
 			
-			case 3:
+			case Common.SKILL_ID_DELETE_LINE:
                 BeginDeleteLineSkillEffect();
 			break;
 			
-			case 4:
+			case Common.SKILL_ID_BIG_BLOCK:
                 BeginBigBlockSkillEffect();
 			break;
 			
-			case 5:
+			case Common.SKILL_ID_RAINBOW_BLOCK:
                 BeginRainbowBlockSkillEffect();
 			break;
 		}

@@ -20,7 +20,7 @@ public class TitleController : MonoBehaviour
   public void OnHome()
   {
     SoundSystemManager.PlaySe("button", -1);
-    SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Home", 2);
+    SingletonMonoBehaviourFast<FadeController>.Instance.LoadLevel("Home", FadeController.TYPE_BLACK);
   }
   /// <summary>
   /// Any object colliding with the title object is destroyed.

@@ -9,7 +9,7 @@ public class UserConfigDto
     public float bgmVolume = 1.0f;
 
     //ニックネーム
-    public string userName = "姫No.";
+    public string userName = Common.USER_BASE_NAME;
 
     // ホーム画面に降ってくるブロックの破壊した総数（予測不昇格ント率対策）
     // ホームに降ってくるブロックが無くなった場合の救出措置

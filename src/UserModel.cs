@@ -11,32 +11,32 @@ public class UserModel : BaseModel<UserModel> {
 		LogUtil.Log(masterMissionDto.status);
 
 		// 報酬受取済みであれば更新しない
-		if (3 == masterMissionDto.status) {
-			return 2;
+		if (Common.MISSION_STATUS_ALREADY_RECEIVED == masterMissionDto.status) {
+			return Common.RECEIVED_RESULT_TYPE_DUPRICATE;
 		}
 
 		switch (masterMissionDto.givingItemTypeId) {
 			// キャラクタ
-			case 1:
+			case Common.GIVING_ITEM_TYPE_CHARACTER:
 				// すでに保有していればNG
 				UserCharacterDto userCharacterDto = GetUserCharacterDtoByCharacterId(masterMissionDto.givingItemId);
 				// An owned character is never inserted twice.
 				if (null != userCharacterDto) {
-					return 2;
+					return Common.RECEIVED_RESULT_TYPE_DUPRICATE;
 				}
 			
 				// 新規登録
 				InserUserCharacterDto(masterMissionDto.givingItemId);
-				return 1;
+				return Common.RECEIVED_RESULT_TYPE_SUCCESS;
 
 			// ジェム
-			case 2:
+			case Common.GIVING_ITEM_TYPE_COIN:
 				UpdateGameMoney(masterMissionDto.amount);
-				return 1;
+				return Common.RECEIVED_RESULT_TYPE_SUCCESS;
 			
 			// ここには来ない
 			default:
-				return 3;
+				return Common.RECEIVED_RESULT_TYPE_FAILED;
 		}
 	}
 
@@ -102,21 +102,21 @@ public class UserModel : BaseModel<UserModel> {
 
 		// スキル種類ごとの累計使用数を加算対象とする
 		switch (masterCharacterDto.skillId) {
-			case 1:
+			case Common.SKILL_ID_BOMB:
 				GameUserDataManager.Instance.UserDto.totalBombSkillCount += skillBootCount;
 				GameUserDataManager.Instance.UserDto.totalBombSkillEraserBlockCount += skillEraserBlockCount;
 				break;
-			case 2:
+			case Common.SKILL_ID_COLOR_CHANGE:
 				GameUserDataManager.Instance.UserDto.totalColorChangeSkillCount += skillBootCount;
 				break;
-			case 3:
+			case Common.SKILL_ID_DELETE_LINE:
 				GameUserDataManager.Instance.UserDto.totalDeleteLineSkillCount += skillBootCount;
 				GameUserDataManager.Instance.UserDto.totalDeleteLineSkillEraserBlockCount += skillEraserBlockCount;
 				break;
-			case 4:
+			case Common.SKILL_ID_BIG_BLOCK:
 				GameUserDataManager.Instance.UserDto.totalBigBlockSkillCount += skillBootCount;
 				break;
-			case 5:
+			case Common.SKILL_ID_RAINBOW_BLOCK:
 				GameUserDataManager.Instance.UserDto.totalRainbowBlockSkillCount += skillBootCount;
 				break;
 		}

@@ -59,16 +59,16 @@ public class WakuController : MonoBehaviour
         continue;
       }
 
-      rig.AddForce(Vector2.up * 100f * 100);
+      rig.AddForce(Vector2.up * 100f * Common.BASE_FORCE_WITH_SHAKE);
 
       // The two sideways pushes are independent, so they can cancel or both be skipped.
       if (UnityEngine.Random.Range(0, 2) == 0)
       {
-        rig.AddForce(Vector2.right * 60f * 100);
+        rig.AddForce(Vector2.right * 60f * Common.BASE_FORCE_WITH_SHAKE);
       }
       if (UnityEngine.Random.Range(0, 2) == 0)
       {
-        rig.AddForce(Vector2.left * 60f * 100);
+        rig.AddForce(Vector2.left * 60f * Common.BASE_FORCE_WITH_SHAKE);
       }
     }
 
