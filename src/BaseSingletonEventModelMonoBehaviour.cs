@@ -71,14 +71,13 @@ public class BaseSingletonEventModelMonoBehaviour<T> : IDispatcher where T : new
      */
     private void addEventListener(int eventID, EventHandlerFunction handler, string eventGraphName)
     {
-        Dictionary<int, List<EventHandlerFunction>> _listners = listners;
         // Duplicates are kept. A handler added twice is called twice per dispatch.
         if(!listners.ContainsKey(eventID)){
 			List<EventHandlerFunction> l = new List<EventHandlerFunction>();
 			l.Add(handler);
-			_listners.Add(eventID,l);
+			listners.Add(eventID,l);
         } else {
-			_listners[eventID].Add(handler);
+			listners[eventID].Add(handler);
 		}
     }
 
@@ -114,13 +113,12 @@ public class BaseSingletonEventModelMonoBehaviour<T> : IDispatcher where T : new
      */
     private void addEventListener(int eventID, DataEventHandlerFunction handler, string eventGraphName)
     {
-    	Dictionary<int, List<DataEventHandlerFunction>> _dataListners = dataListners;
-        if(!_dataListners.ContainsKey(eventID)){
+        if(!dataListners.ContainsKey(eventID)){
 			List<DataEventHandlerFunction> l = new List<DataEventHandlerFunction>();
 			l.Add(handler);
-			_dataListners.Add(eventID,l);
+			dataListners.Add(eventID,l);
         } else {
-			_dataListners[eventID].Add(handler);
+			dataListners[eventID].Add(handler);
         }
     }
 

@@ -10,14 +10,13 @@ public class BombBlockTouchController : BaseSingletonEventControllerMonoBehaviou
     
     void OnEnable()
     {
-        // The handler is named OnTouchDown but is wired to the touch-up event, so a bomb breaks
-        // when the finger is lifted.
-        EasyTouch.On_TouchUp += OnTouchDown;     
+        // A bomb breaks when the finger is lifted.
+        EasyTouch.On_TouchUp += OnTouchUp;     
     }
     
     void OnDisable()
     {
-        EasyTouch.On_TouchUp -= OnTouchDown;      
+        EasyTouch.On_TouchUp -= OnTouchUp;      
     }
     
     #endregion
@@ -31,7 +30,7 @@ public class BombBlockTouchController : BaseSingletonEventControllerMonoBehaviou
     {
 		// Unsubscribing again here covers destruction without OnDisable; removing a handler twice
 		// is harmless.
-		EasyTouch.On_TouchUp -= OnTouchDown;       
+		EasyTouch.On_TouchUp -= OnTouchUp;       
 	}
     
     #endregion
@@ -62,9 +61,9 @@ public class BombBlockTouchController : BaseSingletonEventControllerMonoBehaviou
     // Public Function
     ////////////////////
     
-	private void OnTouchDown(Gesture gesture)
+	private void OnTouchUp(Gesture gesture)
 	{
-        Vector2 fingerPostion = gesture.position;
+        Vector2 fingerPosition = gesture.position;
 		
 		// Taps are ignored until Play switches the state to GAME.
 		if( State.GAME != stateMachine.GetStateKey() )
@@ -75,7 +74,7 @@ public class BombBlockTouchController : BaseSingletonEventControllerMonoBehaviou
             return;
         }
 
-        Vector2 pos = Camera.main.ScreenToWorldPoint(fingerPostion);
+        Vector2 pos = Camera.main.ScreenToWorldPoint(fingerPosition);
         // A zero-length ray only returns a collider lying under the point.
         RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero);
 

@@ -15,14 +15,14 @@ public class CoinModel : BaseModel<CoinModel>
 		if(Common.GIVING_COIN_CHAIN_COUNT > chainCount){
 			return;
 		}
-		float chainScore = 0;
-		foreach (var blockDtoModel in blockData) {
-			chainScore += blockDtoModel.BlockController.blockBaseCoinValue;
+		float chainCoin = 0;
+		foreach (var dragBlockDto in blockData) {
+			chainCoin += dragBlockDto.BlockController.blockBaseCoinValue;
 		}
-		LogUtil.Log (" チェインスコア：" + chainScore * PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin +" = "+chainScore+" * "+PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin);
-		chainScore *= PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin;
-		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor(Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT * chainScore);
-		LogUtil.Log(" 結果："+((int)System.Math.Floor(Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT * chainScore))+" = "+Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT+" * "+chainScore);
+		LogUtil.Log (" チェインスコア：" + chainCoin * PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin +" = "+chainCoin+" * "+PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin);
+		chainCoin *= PuzzleSystemManager.Instance.SelectMasterCharacterDto.baseCoin;
+		PuzzleSystemManager.Instance.GivingCoinValue += (int)System.Math.Floor(Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT * chainCoin);
+		LogUtil.Log(" 結果："+((int)System.Math.Floor(Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT * chainCoin))+" = "+Common.GIVING_COIN_CHAIN_BASE_COEFFICIENT+" * "+chainCoin);
 	}
 
 	public void SetBombCoin (int bombDeadCount)

@@ -39,11 +39,11 @@ public class GachaModel : BaseModel<GachaModel>
 		// The int Range has an exclusive upper bound, so this draws from 0 to rateTotal-1. With
 		// rates 3 and 2 (total 5), 0–2 picks the first entry and 3–4 picks the second. It returns
 		// null only when the list is empty or every rate is 0.
-		int totalCount = UnityEngine.Random.Range (0, rateTotal);
+		int drawnRate = UnityEngine.Random.Range (0, rateTotal);
 		rateTotal = 0;
 		foreach (var masterGachaDto in masterGachaDtoList) {
 			rateTotal += masterGachaDto.rate;
-			if (totalCount < rateTotal) {
+			if (drawnRate < rateTotal) {
 				return masterGachaDto;
 			}
 		}

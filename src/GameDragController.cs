@@ -111,7 +111,7 @@ public class GameDragController : BaseSingletonEventControllerMonoBehaviour<Game
 	//Rayが発射された先に、ブロックがあるかどうかを見る
 	GameObject _GetRayExistBlock(Gesture dragInfo)
 	{
-		var inputPpsition = dragInfo.position;
+		var inputPosition = dragInfo.position;
 		if (State.GAME != stateMachine.GetStateKey())
 		{
 			return null;
@@ -122,7 +122,7 @@ public class GameDragController : BaseSingletonEventControllerMonoBehaviour<Game
 			return null;
 		}
 		
-		Vector2 worldPosition = Camera.main.ScreenToWorldPoint(inputPpsition);
+		Vector2 worldPosition = Camera.main.ScreenToWorldPoint(inputPosition);
 		// A zero-direction ray acts as a point query at the touch position.
 		RaycastHit2D hit = Physics2D.Raycast(worldPosition, Vector2.zero);
 		if (!hit)

@@ -18,8 +18,8 @@ public class HanabiController : MonoBehaviour {
   /// </summary>
   void Start () 
   {
-    float further = Random.Range(0f,1f);
-     _imgTransform.localScale = new Vector3(further,further,further);
+    float scale = Random.Range(0f,1f);
+     _imgTransform.localScale = new Vector3(scale,scale,scale);
 
     _speed = Random.Range(1f,5f);
 
@@ -39,11 +39,11 @@ public class HanabiController : MonoBehaviour {
      int y = 1;
 
      // The signs flip together, so children alternate between up-right and down-left.
-     foreach(Transform transform in go.transform)
+     foreach(Transform child in go.transform)
      {
          x *= -1;
          y *= -1;
-        transform.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(222f, 444f) * x,Random.Range(444f, 888f) * y));
+        child.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(222f, 444f) * x,Random.Range(444f, 888f) * y));
      }
     
     Destroy(gameObject);

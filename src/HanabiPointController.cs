@@ -35,9 +35,9 @@ public class HanabiPointController : MonoBehaviour
   void Start ()
   {
     // 上げるポイントを取得してListに突っ込む
-    foreach(Transform transform in gameObject.transform)
+    foreach(Transform child in gameObject.transform)
     {
-      _shotPointList.Add(transform.gameObject);
+      _shotPointList.Add(child.gameObject);
     }
   }
   void Update ()

@@ -16,21 +16,20 @@ public class HomeCharacterController : MonoBehaviour {
 
 	// 参考：https://easytouch.fullreach.net/c-version-documentation/curved-swipes-events
 	private void OnEnable() {
-		// Subscribes on touch-up despite the handler name; every instance receives every touch and
-		// filters by the picked object.
-		EasyTouch.On_TouchUp += OnTouchDown;
+		// Every instance receives every touch and filters by the picked object.
+		EasyTouch.On_TouchUp += OnTouchUp;
 	}
 
 	// 参考：https://easytouch.fullreach.net/c-version-documentation/curved-swipes-events
 	private void OnDisable() {
-		EasyTouch.On_TouchUp -= OnTouchDown;
+		EasyTouch.On_TouchUp -= OnTouchUp;
 	}
 	
 	// 参考：https://easytouch.fullreach.net/c-version-documentation/curved-swipes-events
 	private void OnDestroy() {
 		// Also unsubscribes on destroy so the static event keeps no reference to a destroyed
 		// object.
-		EasyTouch.On_TouchUp -= OnTouchDown;
+		EasyTouch.On_TouchUp -= OnTouchUp;
 	}
 
 	private void Start() {
@@ -41,7 +40,7 @@ public class HomeCharacterController : MonoBehaviour {
 	}
 
 	// 参考：https://easytouch.fullreach.net/c-version-documentation/detect-touch-on-object-easytouch-way
-	private void OnTouchDown(Gesture gesture) {
+	private void OnTouchUp(Gesture gesture) {
 
 		GameObject target = gesture.GetCurrentPickedObject();
 		if (null == target) {
@@ -65,14 +64,14 @@ public class HomeCharacterController : MonoBehaviour {
 		    Quaternion.identity
 		);
 		
-		int left = -1;
-		int right = 1;
+		int sign = -1;
+		int upSign = 1;
 		
 		foreach (Transform child in explosion.transform) {
 			// Sign flips per child starting at +1, so pieces alternate right and left while all
 			// are pushed upward.
-			left *= -1;
-			child.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(222f,444f)*left, Random.Range(222f,444f)*right));
+			sign *= -1;
+			child.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(222f,444f)*sign, Random.Range(222f,444f)*upSign));
 		}
 		
 		// The explosion count is incremented and saved before being sent as the ranking value.

@@ -78,8 +78,8 @@ public class PrefabsManager : SingletonMonoBehaviourFast<PrefabsManager>
 		DontDestroyOnLoad (this.gameObject);
 
         // 初回ロードではスキルのエフェクト音がなるのでここで読み込む
-        GameObject a = this.LastExplosionPrefab;
-        a = this.AirExplosionPrefab;
+        GameObject preloadedPrefab = this.LastExplosionPrefab;
+        preloadedPrefab = this.AirExplosionPrefab;
 	}
 
 	public GameObject AirExplosionPrefab {

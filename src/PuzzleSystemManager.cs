@@ -150,18 +150,18 @@ public class PuzzleSystemManager : SingletonMonoBehaviourFast<PuzzleSystemManage
 
 		// Picks 4 distinct random indices into blockSprites, e.g. {2, 0, 5, 3}. It needs at least
 		// 4 sprites, or the loop never ends.
-		List<int> copyinka = new List<int>();
+		List<int> pickedSpriteIndexes = new List<int>();
 
 		while(true){
-			int randomNum = UnityEngine.Random.Range(0,blockSprites.Length);
-			if (copyinka.Contains(randomNum)) {
+			int spriteIndex = UnityEngine.Random.Range(0,blockSprites.Length);
+			if (pickedSpriteIndexes.Contains(spriteIndex)) {
 				continue;
 			}
-			copyinka.Add(randomNum);
-			fixedBlockSpriteList.Add(randomNum,blockSprites[randomNum]);
+			pickedSpriteIndexes.Add(spriteIndex);
+			fixedBlockSpriteList.Add(spriteIndex,blockSprites[spriteIndex]);
 
 
-			if(4<=copyinka.Count){
+			if(4<=pickedSpriteIndexes.Count){
 				break;
 			}
 		}

@@ -104,9 +104,8 @@ public class SocialNetworkingServiceController : SingletonMonoBehaviourFast<Soci
 	{
 		var text = "不要な男は男男(おお)そうじ！なぞってつなげる『本格落ちものパズルアプリ　男男そうじ！！』　iOS:https://apps.example/ios/app　Android: https://apps.example/android/app";
 		string type = "text"; // "text", "image", "video".
-		var shareMsg = text;
 		
-		var urlStr = string.Format("line://msg/{0}/{1}", type, shareMsg);
+		var urlStr = string.Format("line://msg/{0}/{1}", type, text);
 		Application.OpenURL(urlStr);
 	} 
 

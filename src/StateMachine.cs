@@ -52,7 +52,7 @@ public class StateMachine<T>
 
     private State _activeState;
     private T _activeKey;
-    private Dictionary<T, State> _stateTableList = new Dictionary<T, StateMachine<T>.State>();
+    private Dictionary<T, State> _stateTableList = new Dictionary<T, State>();
 
     public void Add(T key, Action enterAct = null, Action updateAct = null, Action exitAct = null)
     {
