@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Ranking (H7), name change (H6), home characters (H8) and sharing (H11) on Home.
+// Ranking, name change, home characters and sharing on Home.
 public class HomeSocialTests : GameTest
 {
     string Open() { Host.Start("Home", 1, DataDir); return Host.Do("show"); }

@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Skills (P4), bomb blocks (P5), the shake button (P10) and the music pitch (P11), through the Main scene and Host commands.
+// Skills, bomb blocks, the shake button and the music pitch, through the Main scene and Host commands.
 [Collection("Engine")]
 public class SkillTests : IDisposable
 {

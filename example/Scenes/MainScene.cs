@@ -199,7 +199,7 @@ public static class MainScene
         return a;
     }
 
-    // Skills (P4): the debug button that fills the skill gauge; the skill prefabs come from Resources.
+    // Skills: the debug button that fills the skill gauge; the skill prefabs come from Resources.
     static void BuildSkills(PuzzleSystemManager psm, GameObject canvas)
     {
         Button("SkillMaxButton", canvas, psm, "OnTestSkillMax", null, -250, 560);
