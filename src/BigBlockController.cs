@@ -73,7 +73,7 @@ public class BigBlockController : BlockController
 		GetComponent<Rigidbody2D>().gravityScale = Common.BIG_BLOCK_DEFAULT_GRAVITY_SCALE;
 		// Range(0,-150) gives a leftward push of up to 150, which is much weaker than the push a
 		// normal block gets.
-		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.right*(UnityEngine.Random.Range(0,-150.0f)));
+		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.right*UnityEngine.Random.Range(0,-150.0f));
 	}
 
 	/// <summary>

@@ -205,7 +205,7 @@ public class BlockController : BaseMonoBehaviour, IFastPoolItem
 		
 		// A strong push up and to the left lets the block arc onto the pile once gravity is on.
 		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.up*Common.ADD_FORCE_BLOCK_ATTACK);
-		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.right*(UnityEngine.Random.Range(Common.ADD_FORCE_LEFT_BLOCK_ATTACK,Common.ADD_FORCE_RIGHT_BLOCK_ATTACK)));
+		transform.GetComponent<Rigidbody2D>().AddForce (Vector2.right*UnityEngine.Random.Range(Common.ADD_FORCE_LEFT_BLOCK_ATTACK,Common.ADD_FORCE_RIGHT_BLOCK_ATTACK));
 	}
 
 	/// <summary>

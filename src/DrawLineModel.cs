@@ -58,7 +58,8 @@ public class DrawLineModel : BaseModel<DrawLineModel>
 			this.DrawClear ();
 			return;
 		}
-		// The rainbow sprite number on either side matches any colour. Otherwise the colours must be equal.
+		// The rainbow sprite number on either side matches any colour. Otherwise the colours must
+		// be equal.
 		if(this._activeBlockData.SpriteNumber != model.SpriteNumber){
 			if(model.SpriteNumber != Common.RAINBOW_SPRITE_NUMBER){
 				if(this._activeBlockData.SpriteNumber != Common.RAINBOW_SPRITE_NUMBER){
@@ -160,7 +161,8 @@ public class DrawLineModel : BaseModel<DrawLineModel>
 					break;
 				}
 			}
-			// Explosion type: normal by default, big if the chain holds a big block, rainbow if it holds a rainbow.
+			// Explosion type: normal by default, big if the chain holds a big block, rainbow if it
+			// holds a rainbow.
 			// Rainbow wins when both are present.
 			int explosionBlockType = Common.BLOCK_TYPE_NORMAL;
 			if (isBlockBig) {
